@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ObstacleGenerator : MonoBehaviour
+{
+    public int mNumberObstacleMax;
+    public float mDistanceBetween;
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class CameraUtilsHolder { 
+    private static CameraUtils mCameraUtils;
+    private static CameraUtilsHolder mCameraUtilsHolder;
+    private static GameObject mHolder;
+    
+    private CameraUtilsHolder () 
+    {
+    }
+    
+    public static void SetCameraUtils (CameraUtils aHolder)
+    {
+    	if (mCameraUtilsHolder == null)
+    	{
+    		mCameraUtilsHolder = new CameraUtilsHolder ();
+    	}
+    	
+    	mCameraUtils = aHolder;
+    }
+	
+	public static CameraUtils GetInstance () 
+	{
+        if (mCameraUtilsHolder == null) 
+        {
+		    mCameraUtilsHolder = new CameraUtilsHolder ();
+		    
+		    mHolder = new GameObject();
+		    mHolder.AddComponent<CameraUtils> ();
+		    
+		    mCameraUtils = mHolder.GetComponent<CameraUtils>();
+		    
+	    }
+	    
+	    return mCameraUtils;
+	}
+}

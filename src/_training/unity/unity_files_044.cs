@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public enum BlendMode
+{
+	Copy,
+	Multiply,
+	MultiplyDouble,
+	Add,
+	AddSmoooth,
+	Blend,
+}

@@ -1,0 +1,12 @@
+public enum GameState
+{
+	SHOW_INSTRUCTIONS		= 0,
+	SETUP_INTRODUCTION		= 1,
+	INTRODUCTION			= 2,
+	START_MINI_GAME			= 3,
+	SETUP_MAIN_GAME			= 4,
+	MAIN_GAME				= 5,
+	ROADBLOCK_END			= 6,
+	END_GAME				= 7
+	
+};
