@@ -192,6 +192,7 @@ public class MainMenuGUI : MonoBehaviour
 				RenderSettings.skybox = mWinterSkybox;
 
 				StatsManager.SetGameMode(true);
+				StatsManager.WinterCutsceneDone();
 				mChangingSeason = true;
 
 				Object.DestroyObject(mFXWinter);

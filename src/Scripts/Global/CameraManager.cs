@@ -38,6 +38,32 @@ public class CameraManager {
 	
 	bool mJumpingCam;
 	
+	//Camera place behind and above the rocket
+	const float CAMERA_HEIGHT = 1.5f;
+	const float CAMERA_DISTANCE = 4.0f;
+	
+	public CameraManager (Camera aCamera, GameObject aToFollow)
+	{
+		GameProperties lProperties = GameManager.GetInstance().GetGameProperties();
+		
+		mCamera = aCamera;
+		mToFollow = aToFollow;
+		mFollowSpeed = 0.1f;
+		mMaxZDistance = 1.0f;
+		mSpeedEffectThreshold = lProperties.mPercentSpeedEffectStart;
+		mFovMod = lProperties.mFOVModification;
+		mMaxAngleCamZ = 5.0f;
+		
+		SetInitialPosition();
+	}
+	
+	public void SetInitialPosition ()
+	{
+		mInitialPosition = new Vector3(mToFollow.transform.position.x, mToFollow.transform.position.y + CAMERA_HEIGHT, mToFollow.transform.position.z - CAMERA_DISTANCE);
+		mCamera.transform.position = mInitialPosition;
+		mCamera.transform.eulerAngles = new Vector3(15f, 0, 0);
+	}
+	
 	public void SetFPSCamera (Camera aCamera)
 	{
 		mFPSCamera = aCamera;
@@ -166,7 +192,7 @@ public class CameraManager {
 		
 		MotionBlur lMotionBlur = mCamera.GetComponent<MotionBlur>();
 		
-		if(StatsManager.GetQualitySetting()==QualityMode.LOW_QUALITY)
+		if(StatsManager.GetQualitySetting()==StatsManager.QualityMode.LOW)
 			lMotionBlur.enabled = false;
 		
 		if (mPercent > mSpeedEffectThreshold)
@@ -202,7 +228,7 @@ public class CameraManager {
             mCamera.fieldOfView = 60f + (mFovMod + mBoostFOVMod) * (mPercent - 0.25f) * (mPercent - 0.25f);
 			mFPSCamera.fieldOfView = 60f + (mFovMod + mBoostFOVMod) * (mPercent - 0.25f) * (mPercent - 0.25f);
 			
-			if(StatsManager.GetQualitySetting()>=QualityMode.LOW_QUALITY)
+			if(StatsManager.GetQualitySetting()>=StatsManager.QualityMode.LOW)
 			{
 				lMotionBlur.blurAmount = mPercent / 1.3f;
 			}
@@ -212,7 +238,7 @@ public class CameraManager {
 			mCamera.fieldOfView = 60f;
 			mFPSCamera.fieldOfView = 60f;
 			
-			if(StatsManager.GetQualitySetting()>=QualityMode.LOW_QUALITY)
+			if(StatsManager.GetQualitySetting()>=StatsManager.QualityMode.LOW)
 			{
 				lMotionBlur.blurAmount = 0;
 			}

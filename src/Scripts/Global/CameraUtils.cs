@@ -267,6 +267,25 @@ public partial class CameraUtils : MonoBehaviour {
 	    MoveTo (aCameraFrom, aTo, aPosition, aDuration, isLookAt, isEaseOut);
 	}
 	
+	//The easing itself is chosen by the MoveTo* caller (mCurrentEffect).
+	private void MoveTo (Camera aCameraFrom, Transform aTo, Vector3 aPosition, float aDuration, bool isLookAt, bool isEaseOut)
+	{
+		mCameraFrom = aCameraFrom;
+		mObjectTo = aTo;
+		mOrigin = mCameraFrom.transform.position;
+		mOriginOrientation = mCameraFrom.transform.eulerAngles;
+		mDestination = mObjectTo.position + aPosition;
+		
+		//Turn the shortest way round each axis.
+		Vector3 lDelta = mObjectTo.eulerAngles - mOriginOrientation;
+		mDeltaOrientation = new Vector3((lDelta.x % 360 + 540) % 360 - 180, (lDelta.y % 360 + 540) % 360 - 180, (lDelta.z % 360 + 540) % 360 - 180);
+		
+		mDuration = aDuration;
+		mIsLookAt = isLookAt;
+		mCurrentEffectTime = 0;
+		mIsZoomActive = true;
+	}
+	
 	public void FadeOutLoadLevel (string aLevel)
 	{
 		Init();

@@ -13,6 +13,8 @@ public static class StatsManager
         SPANISH,
         ITALIAN,
         PORTUGUESE,
+        POLISH,
+        ENGLISH_BEST,
     };
 
     public enum QualityMode

@@ -28,6 +28,32 @@ public class Boulder : MonoBehaviour {
 	
 	private Transform mShadow;
 
+	private const string SHADOW_NAME = "RB_BoulderShadow";
+	private const string BOULDER_NAME = "RB_Boulder";
+	
+	void Start()
+	{
+		for(int i = 0 ; i < this.gameObject.transform.GetChildCount() ; ++i)
+		{
+			Transform lChild = this.gameObject.transform.GetChild(i);
+			if(lChild.Find(SHADOW_NAME) != null)
+			{
+				mShadow = lChild;
+			}
+			if(lChild.name.CompareTo(BOULDER_NAME) == 0)
+			{
+				mBoulder = lChild.gameObject;
+			}
+		}
+		
+		mRocket = GameManager.GetInstance().GetCoyoteManager().GetRocketObject();
+		mCoyote = GameManager.GetInstance().GetCoyoteManager().GetCoyoteObject();
+		
+		//Own copy of the missile trail's colours, faded out after the blast
+		mPlasmaColor = (Color[])mMissilePrefab.transform.GetChild(0).GetComponent<ParticleAnimator>().colorAnimation.Clone();
+		
+		mCamera.enabled = false;
+	}
 	
 	void OnDisable()
 	{

@@ -184,6 +184,20 @@ public class RoadSectionManager
 		
 	}
 	
+	public void CreateSection()
+	{
+		//Start the race on the first section's first lane and pass, nothing spawned yet
+		mCurrentSection		= 0;
+		mPass				= 0;
+		mCurrentLane		= 0;
+		mEndSection			= false;
+		mInCanyon			= false;
+		mInTunnel			= false;
+		mIsLeft				= false;
+		mIsRight			= false;
+		mEndSectionSpawned	= false;
+	}
+	
 	public void NextSection()
 	{
 		if (mCurrentSection < 2) { ++mCurrentSection; mCurrentLane = 0; }

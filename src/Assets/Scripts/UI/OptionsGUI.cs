@@ -216,7 +216,7 @@ public class OptionsGUI : MonoBehaviour {
 
             switch (lBuildLanguage)
             {
-                case StatsManager.BuildLanguage.DEUTSCH:
+                case StatsManager.BuildLanguage.GERMAN:
                     {
                         if (mPopupTime > 0)
                         {

@@ -12,7 +12,7 @@ public class FXManager : MonoBehaviour
         mImmortalFx = new List<GameObject>();
     }
 
-    public GameObject SpawnFX(int aFXId, GameObject aObjRef, Vector3 aPositionOffset, bool aAttach, bool aImmortal, float aLifetime)
+    public GameObject SpawnFX(int aFXId, GameObject aObjRef, Vector3 aPositionOffset, bool aAttach, bool aImmortal = false, float aLifetime = 2)
     {
         GameObject auxFX = (GameObject)Instantiate(mFx[aFXId], aObjRef.transform.position + aPositionOffset, Quaternion.identity);
 
@@ -32,7 +32,7 @@ public class FXManager : MonoBehaviour
 
         return auxFX;
     }
-    public GameObject SpawnFXSelfManaged(int aFXId, GameObject aObjRef, Vector3 aPositionOffset, bool aAttach)
+    public GameObject SpawnFXSelfManaged(int aFXId, GameObject aObjRef, Vector3 aPositionOffset, bool aAttach = false)
     {
         GameObject auxFX = (GameObject)Instantiate(mFx[aFXId], aObjRef.transform.position + aPositionOffset, Quaternion.identity);
 

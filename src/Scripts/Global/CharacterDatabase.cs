@@ -1,0 +1,7 @@
+public class CharacterDatabase
+{
+	public enum Upgrades
+	{
+		MAX_SPEED	= 0
+	}
+}

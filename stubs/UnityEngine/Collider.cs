@@ -1,0 +1,44 @@
+// Stand-in for Unity's UnityEngine (not the real engine): Collider, BoxCollider (trigger boxes), Rigidbody (forces kept, nothing simulated), ForceMode.
+namespace UnityEngine
+{
+	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public Vector3 size = Vector3.one;
+		internal override Bounds WorldBounds()
+		{
+			Vector3 s = Vector3.Scale(size, transform.lossyScale);
+			return new Bounds(transform.TransformPoint(center), new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)));
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity, angularVelocity;
+		public float mass = 1f;
+
+		public void AddForce(Vector3 aForce) { AddForce(aForce, ForceMode.Force); }
+		public void AddForce(Vector3 aForce, ForceMode aMode) { velocity += Change(aForce, aMode); }
+		public void AddTorque(Vector3 aTorque) { AddTorque(aTorque, ForceMode.Force); }
+		public void AddTorque(Vector3 aTorque, ForceMode aMode) { angularVelocity += Change(aTorque, aMode); }
+		Vector3 Change(Vector3 v, ForceMode aMode)
+		{
+			switch (aMode)
+			{
+				case ForceMode.Force: return v * (Time.fixedDeltaTime / mass);
+				case ForceMode.Acceleration: return v * Time.fixedDeltaTime;
+				case ForceMode.Impulse: return v / mass;
+				default: return v;
+			}
+		}
+	}
+}
