@@ -151,6 +151,12 @@ public class CoyoteManager
 
     private float mTimeBegin;
 
+    // Tilt tuning (degrees, degrees per second) and the winter pause not yet started
+    static float ROTATION_SPEED = 80.0f;
+    static float MAX_ROTATION = 20.0f;
+    static float ROTATION_COMEBACK_SPEED = 60.0f;
+    static float TIME_BEGIN_NOT_STARTED = -1.0f;
+
     #endregion
     #endregion
 
@@ -158,6 +164,53 @@ public class CoyoteManager
     #endregion
 
     #region Methods
+
+    public CoyoteManager(GameObject aPrefab)
+    {
+        GameManager lGameManager = GameManager.GetInstance();
+        GameProperties lProperties = lGameManager.GetGameProperties();
+
+        mRocket = (GameObject)UnityEngine.Object.Instantiate(aPrefab);
+        SetupRocketAccordingToUpgrade(mRocket);
+        mScissors = lGameManager.FindThisGameobject(mRocket, "Prop_Scissors");
+        mScissorsMesh = lGameManager.FindThisGameobject(mRocket, "Prop_ScissorsMesh");
+        mHandles = lGameManager.FindThisGameobject(mRocket, "Prop_Handles");
+        mSpotLeft = lGameManager.FindThisGameobject(mRocket, "SpotLeft");
+        mSpotRight = lGameManager.FindThisGameobject(mRocket, "SpotRight");
+
+        mLimitNodeList = new List<GameObject>();
+        mActive = true;
+
+        mAccel = lProperties.mBaseTurnAcceleration;
+        mFriction = lProperties.mBaseTurnFriction;
+        mMaxTurnSpeed = lProperties.mBaseMaxTurnSpeed;
+        mRoadHalfWidth = lProperties.mRoadHalfWidth;
+        mThreeLaneHalfWidth = lProperties.mThreeLaneHalfWidth;
+        mSandLaneWidth = lProperties.mSandLaneWidth;
+
+        mRotationSpeed = ROTATION_SPEED;
+        mMaxRotation = MAX_ROTATION;
+        mRotationComebackSpeed = ROTATION_COMEBACK_SPEED;
+
+        mNormalColor = new Color[] { new Color(1.0f, 0.95f, 0.6f, 0.9f), new Color(1.0f, 0.7f, 0.2f, 0.8f), new Color(1.0f, 0.4f, 0.1f, 0.6f), new Color(0.6f, 0.2f, 0.1f, 0.35f), new Color(0.2f, 0.2f, 0.2f, 0.1f) };
+        mPlasmaColor = new Color[] { new Color(0.9f, 0.95f, 1.0f, 0.9f), new Color(0.5f, 0.75f, 1.0f, 0.8f), new Color(0.3f, 0.4f, 1.0f, 0.6f), new Color(0.4f, 0.2f, 0.8f, 0.35f), new Color(0.2f, 0.1f, 0.3f, 0.1f) };
+
+        mWreckPrefab = lGameManager.mWreckPrefab;
+        // The FPS camera is the one no other code switches on; the introduction camera is free in winter (no launch sequence)
+        mDeathCamera = lGameManager.mFPSCamera;
+        mIntroCamera = lGameManager.mCameraIntroduction;
+
+        if (StatsManager.IsWinterMode())
+        {
+            mTimeBegin = TIME_BEGIN_NOT_STARTED;
+            mCoyoteAnimation = CoyoteAnimation.WINTER_ARABESQUE;
+            mCoyote.animation.Play("Winter_Run");
+        }
+        else
+        {
+            PlayCoyoteIdle();
+        }
+    }
 
     public void SetActive(bool aIsActive)
     {
