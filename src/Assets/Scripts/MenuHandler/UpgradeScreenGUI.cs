@@ -776,6 +776,12 @@ public class UpgradeScreenGUI : MonoBehaviour
 				StatsManager.SaveProgression();
 			}
 		}
+		GUI.DrawTexture(new Rect(0f, 286f, 180f, 89f), mBackBTNCorner);
+		if (GUI.Button(new Rect(26f, 296f, 144f, 55f), "", customButtonExit) && !StatsManager.IsFirstTimeInUpgradeScreen())
+		{
+			SoundFXManager.GetInstance().PlayButtonSound();
+			mPopupQuit = true;
+		}
 		if (mPopupQuit)
 		{
 			Rect position52 = new Rect(0f, 0f, 688f, 375f);
