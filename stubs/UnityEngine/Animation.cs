@@ -54,7 +54,7 @@ namespace UnityEngine
 			if (s == null) return false;
 			foreach (AnimationState o in mStates)
 				if (o != s && o.layer == s.layer) { o.enabled = false; o.time = 0f; }
-			s.time = 0f;
+			if (!s.enabled) s.time = 0f;   // as Unity: a clip already playing is not rewound
 			s.weight = 1f;
 			s.enabled = true;
 			return true;
