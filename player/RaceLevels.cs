@@ -4,8 +4,11 @@ using UnityEngine;
 // The race levels: Game (desert, launch first) and GameWinter (winter start), and the race's GameProperties.
 public static class RaceLevels
 {
-	// Road pieces: length along z (RoadManager adds bounds.size.z - 0.25), limit nodes every 10, two obstacle rows.
-	const float SECTION_LENGTH = 30f;
+	// Road pieces: length along z (RoadManager adds bounds.size.z - 0.25), limit nodes every 10, four obstacle rows.
+	const float SECTION_LENGTH = 60f;
+	const float NODE_SPACING = 10f;
+	const int NODES = 6;
+	const int ROWS = 4;
 	const float LANE_WIDTH = 2f;
 	const float SIDE_SHIFT = 3f;
 
@@ -364,40 +367,37 @@ public static class RaceLevels
 		{
 			lSection.tag = "IsTunnel";
 		}
+		// In/middle/out piece of a canyon, tunnel or aside stretch: the narrowing or the shift happens along the in and out pieces.
 		int lStep = (aIndex - 1) % 3;
-		bool[] lThreeLane = { false, false, false };
-		float[] lShift = { 0, 0, 0 };
-		if (lCanyon || lTunnel)
-		{
-			lThreeLane = lStep == 0 ? new bool[] { false, true, true } : lStep == 1 ? new bool[] { true, true, true } : new bool[] { true, false, false };
-		}
-		else if (aIndex >= 7 && aIndex <= 12)
-		{
-			float lSide = aIndex <= 9 ? SIDE_SHIFT : -SIDE_SHIFT;
-			lShift = lStep == 0 ? new float[] { 0, lSide / 2, lSide } : lStep == 1 ? new float[] { lSide, lSide, lSide } : new float[] { lSide, lSide / 2, 0 };
-		}
+		bool lNarrows = lCanyon || lTunnel;
+		float lSide = aIndex >= 7 && aIndex <= 9 ? SIDE_SHIFT : aIndex >= 10 && aIndex <= 12 ? -SIDE_SHIFT : 0;
 
 		GameObject lLimits = Build.Obj("LimitHolder", lSection);
 		lLimits.tag = "LimitHolder";
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < NODES; i++)
 		{
-			GameObject lNode = Build.Obj("LimitNode0" + i, lLimits, new Vector3(lShift[i], 0, -SECTION_LENGTH / 2 + 10 * i));
-			if (lThreeLane[i])
+			float lZ = -SECTION_LENGTH / 2 + NODE_SPACING * i;
+			GameObject lNode = Build.Obj("LimitNode0" + i, lLimits, new Vector3(Shift(lSide, lStep, lZ), 0, lZ));
+			if (lNarrows && (lStep == 1 || (lStep == 0 && i >= NODES / 2) || (lStep == 2 && i < NODES / 2)))
 			{
 				lNode.tag = "IsThreeLane";
 			}
 		}
 
 		int lType = aWinter ? (int)EnvObjLevelType.WINTER : lCanyon ? (int)EnvObjLevelType.CANYON : lTunnel ? (int)EnvObjLevelType.TUNNEL : (int)EnvObjLevelType.MOUNTAINS;
-		EnvironmentPoint(lSection, new Vector3(-14 + lShift[1], 0, 0), lType, aIndex == 0 ? 1f : 0.6f);
-		EnvironmentPoint(lSection, new Vector3(14 + lShift[1], 0, 0), lType, 0.6f);
-		EnvironmentPoint(lSection, new Vector3(-7 + lShift[1], 0, -10), (int)EnvObjLevelType.SAND, 0.3f);
+		EnvironmentPoint(lSection, new Vector3(-14 + Shift(lSide, lStep, -15), 0, -15), lType, aIndex == 0 ? 1f : 0.6f);
+		EnvironmentPoint(lSection, new Vector3(14 + Shift(lSide, lStep, -15), 0, -15), lType, 0.6f);
+		EnvironmentPoint(lSection, new Vector3(-14 + Shift(lSide, lStep, 15), 0, 15), lType, 0.6f);
+		EnvironmentPoint(lSection, new Vector3(14 + Shift(lSide, lStep, 15), 0, 15), lType, 0.6f);
+		EnvironmentPoint(lSection, new Vector3(-7 + Shift(lSide, lStep, 0), 0, 0), (int)EnvObjLevelType.SAND, 0.3f);
 
-		bool lRowsThreeLane = (lCanyon || lTunnel) && lStep < 2;
-		for (int i = 0; i < 2; i++)
+		// Obstacle rows: five lanes, three in a canyon or tunnel (RoadManager counts them on its own state)
+		bool lRowsThreeLane = lNarrows && lStep < 2;
+		for (int i = 0; i < ROWS; i++)
 		{
-			float lX = (lRowsThreeLane ? -LANE_WIDTH : -2 * LANE_WIDTH) + lShift[i + 1];
-			GameObject lRow = Build.Obj("ObstaclePoint0" + i, lSection, new Vector3(lX, 0, -SECTION_LENGTH / 4 + SECTION_LENGTH / 2 * i));
+			float lZ = -SECTION_LENGTH / 2 + SECTION_LENGTH / ROWS * (i + 0.5f);
+			float lX = (lRowsThreeLane ? -LANE_WIDTH : -2 * LANE_WIDTH) + Shift(lSide, lStep, lZ);
+			GameObject lRow = Build.Obj("ObstaclePoint0" + i, lSection, new Vector3(lX, 0, lZ));
 			lRow.tag = "ObstaclePoint";
 			ObstacleGenerator lGenerator = lRow.AddComponent<ObstacleGenerator>();
 			lGenerator.mNumberObstacleMax = lRowsThreeLane ? 3 : 5;
@@ -421,6 +421,13 @@ public static class RaceLevels
 			lEnd.mRoadrunner.transform.localPosition = new Vector3(2, 0, -2);
 		}
 		return lSection;
+	}
+
+	// The road's sideways offset at local z of an aside piece: moving over along the in piece, back along the out piece.
+	static float Shift(float aSide, int aStep, float aZ)
+	{
+		float lAlong = Mathf.Clamp01((aZ + SECTION_LENGTH / 2) / (SECTION_LENGTH - NODE_SPACING));
+		return aStep == 0 ? aSide * lAlong : aStep == 1 ? aSide : aSide * (1 - lAlong);
 	}
 
 	static void EnvironmentPoint(GameObject aSection, Vector3 aLocalPosition, int aType, float aChance)

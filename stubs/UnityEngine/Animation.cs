@@ -19,7 +19,7 @@ namespace UnityEngine
 			if (!enabled) return;
 			time += aDelta * speed;
 			if (time < length) return;
-			if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong) time = length > 0 ? time % length : 0f;
+			if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong) return;   // as Unity: a looping clip's time goes on
 			else if (wrapMode == WrapMode.ClampForever) time = length;
 			else { time = length; enabled = false; }
 		}

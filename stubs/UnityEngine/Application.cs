@@ -47,7 +47,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient sClient = new HttpClient();
-		readonly Task<string> mTask;
+		internal readonly Task<string> mTask;
 		string mData = "", mError;
 		bool mReported;
 

@@ -43,8 +43,12 @@ namespace UnityEngine
 		public static void Frame(float aFrameTime)
 		{
 			Time.Advance(aFrameTime);
+			// an answer is there by the frame after its request, so that a run repeats
 			foreach (WWW w in sRequests.ToArray())
+			{
+				((IAsyncResult)w.mTask).AsyncWaitHandle.WaitOne(5000);
 				if (w.Poll()) sRequests.Remove(w);
+			}
 			foreach (Behaviour b in Behaviours())
 				if (!b.mStarted && Live(b)) { b.mStarted = true; b.EngineStart(); }
 			Call("Update");
@@ -66,8 +70,11 @@ namespace UnityEngine
 
 		public static void LoadLevelNow(string aName)
 		{
-			foreach (GameObject g in sScene.ToArray())
-				if (!g.mDestroyed && ReferenceEquals(g.transform.mParent, null) && !g.mKeep) DestroyNow(g);
+			// the whole level gets OnDisable before any of it is destroyed
+			List<GameObject> lUnload = sScene.FindAll(g => !g.mDestroyed && ReferenceEquals(g.transform.mParent, null) && !g.mKeep);
+			foreach (GameObject g in lUnload)
+				if (g.ActiveInHierarchy) SendDisable(g);
+			foreach (GameObject g in lUnload) DestroyNow(g, true);
 			List<GameObject> lSurvivors = SceneObjects();
 			if (LevelBuilder != null) LevelBuilder(aName);
 			LoadedLevel = aName;
@@ -183,14 +190,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void DestroyNow(Object aObj)
+		internal static void DestroyNow(Object aObj, bool aDisabled = false)
 		{
 			if (ReferenceEquals(aObj, null) || aObj.mDestroyed) return;
 			GameObject g = aObj as GameObject;
 			Component c = aObj as Component;
 			if (g != null)
 			{
-				if (g.mInScene && g.ActiveInHierarchy) SendDisable(g);
+				if (!aDisabled && g.mInScene && g.ActiveInHierarchy) SendDisable(g);
 				if (g.mDestroyed) return;
 				Transform p = g.transform.mParent;
 				if (!ReferenceEquals(p, null)) p.mChildren.Remove(g.transform);

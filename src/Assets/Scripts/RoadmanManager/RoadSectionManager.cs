@@ -333,6 +333,8 @@ public class RoadSectionManager
 				else if (spawnEvent < 0.75f) {mInCanyon = true; return ReturnType.SpawnOrRemoveCanyon;}
 				else {mInTunnel = true; return ReturnType.SpawnOrRemoveTunnel;}
 			}
+			//Third section: the last column of its pass tables is the percent of power ups
+			else if (mCurrentSection == 2 && randomNumber >= 100 - currentTab[mPass, currentTab.GetLength(1) - 1]) return ReturnType.PowerUp;
 		}
 		else
 		{
