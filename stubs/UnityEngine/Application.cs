@@ -36,9 +36,6 @@ namespace UnityEngine
 		public static void SetInt(string aKey, int aValue) { sValues[aKey] = aValue; }
 		public static float GetFloat(string aKey, float aDefault) { object v; return sValues.TryGetValue(aKey, out v) && v is float ? (float)v : aDefault; }
 		public static void SetFloat(string aKey, float aValue) { sValues[aKey] = aValue; }
-		public static string GetString(string aKey, string aDefault) { object v; return sValues.TryGetValue(aKey, out v) && v is string ? (string)v : aDefault; }
-		public static void SetString(string aKey, string aValue) { sValues[aKey] = aValue; }
-		public static bool HasKey(string aKey) { return sValues.ContainsKey(aKey); }
 		public static void DeleteAll() { sValues.Clear(); }
 
 		internal static string Format(object v) { return v is float ? ((float)v).ToString("R", CultureInfo.InvariantCulture) : v.ToString(); }

@@ -11,7 +11,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, ignoreListenerVolume, mute;
+		public bool loop, ignoreListenerVolume;
 		public bool playOnAwake = true;
 		public float volume = 1f, pitch = 1f;
 		bool mPlaying;
