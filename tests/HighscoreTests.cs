@@ -4,7 +4,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -13,12 +12,6 @@ public class HighscoreTests
 {
 	// the three launch sliders, Launch, then Space at the first roadblock, which crashes the rocket
 	static readonly string Race = "2 key Space\n4 key Space\n6 key Space\n" + MenuTests.Every(8, 12, 0.5f, "key Space");
-
-	// the WWW answers come on pool threads while the test's thread runs the frames
-	static HighscoreTests()
-	{
-		ThreadPool.SetMinThreads(8, 8);
-	}
 
 	[Fact]
 	public void ResultsKeepTheHighscoreAndContinueToTheStoreWithTheMoneyEarned()
