@@ -76,7 +76,7 @@ public static class Program
 			Host.Frame(FRAME_TIME);
 			if (lScreen)
 			{
-				// GUI.Items holds this frame's completed OnGUI pass (LastScreen the one before)
+				// GUI.Items holds this frame's completed OnGUI pass
 				foreach (GUIItem lItem in GUI.Items)
 				{
 					Host.Print(string.Format(CultureInfo.InvariantCulture, "screen {0} \"{1}\" {2} {3} {4} {5}", lItem.Kind,

@@ -34,7 +34,6 @@ public static class RaceLevels
 		GameProperties lProperties = lObj.AddComponent<GameProperties>();
 		SetProperties(lProperties);
 		GameManager lManager = lObj.AddComponent<GameManager>();
-		lManager.mGameDesignerTool = lObj;
 		Host.MakePrefab(lObj);
 		typeof(GameManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, lManager);
 		typeof(GameManager).GetField("mGameProperties", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lManager, lProperties);

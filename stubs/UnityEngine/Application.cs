@@ -27,18 +27,14 @@ namespace UnityEngine
 		public static void LogError(object aMessage) { Host.Print("error: " + (aMessage == null ? "Null" : aMessage.ToString())); }
 	}
 
+	// the game keeps only ints
 	public static class PlayerPrefs
 	{
-		internal static readonly Dictionary<string, object> sValues = new Dictionary<string, object>();
+		internal static readonly Dictionary<string, int> sValues = new Dictionary<string, int>();
 
-		public static int GetInt(string aKey) { return GetInt(aKey, 0); }
-		public static int GetInt(string aKey, int aDefault) { object v; return sValues.TryGetValue(aKey, out v) && v is int ? (int)v : aDefault; }
+		public static int GetInt(string aKey, int aDefault) { int v; return sValues.TryGetValue(aKey, out v) ? v : aDefault; }
 		public static void SetInt(string aKey, int aValue) { sValues[aKey] = aValue; }
-		public static float GetFloat(string aKey, float aDefault) { object v; return sValues.TryGetValue(aKey, out v) && v is float ? (float)v : aDefault; }
-		public static void SetFloat(string aKey, float aValue) { sValues[aKey] = aValue; }
 		public static void DeleteAll() { sValues.Clear(); }
-
-		internal static string Format(object v) { return v is float ? ((float)v).ToString("R", CultureInfo.InvariantCulture) : v.ToString(); }
 	}
 
 	public class WWW

@@ -23,22 +23,9 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1f;
+		public Vector3 force, torque;   // what the game applied, nothing simulated
 
-		public void AddForce(Vector3 aForce) { AddForce(aForce, ForceMode.Force); }
-		public void AddForce(Vector3 aForce, ForceMode aMode) { velocity += Change(aForce, aMode); }
-		public void AddTorque(Vector3 aTorque) { AddTorque(aTorque, ForceMode.Force); }
-		public void AddTorque(Vector3 aTorque, ForceMode aMode) { angularVelocity += Change(aTorque, aMode); }
-		Vector3 Change(Vector3 v, ForceMode aMode)
-		{
-			switch (aMode)
-			{
-				case ForceMode.Force: return v * (Time.fixedDeltaTime / mass);
-				case ForceMode.Acceleration: return v * Time.fixedDeltaTime;
-				case ForceMode.Impulse: return v / mass;
-				default: return v;
-			}
-		}
+		public void AddForce(Vector3 aForce, ForceMode aMode) { force += aForce; }
+		public void AddTorque(Vector3 aTorque) { torque += aTorque; }
 	}
 }

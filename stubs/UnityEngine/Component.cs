@@ -21,9 +21,7 @@ namespace UnityEngine
 		public Collider collider { get { return mGameObject.collider; } }
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
 		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
-		public bool CompareTag(string aTag) { return mGameObject.CompareTag(aTag); }
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
-		public Component GetComponent(Type aType) { return mGameObject.GetComponent(aType); }
 
 		internal virtual void EngineStart() { }
 		internal virtual void Cloned() { }

@@ -21,12 +21,10 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static List<GUIItem> Items = new List<GUIItem>();
-		public static List<GUIItem> LastScreen = new List<GUIItem>();
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static Color color = Color.white;
 		public static int depth;
 		static readonly List<Vector2> sGroups = new List<Vector2>();   // offsets of the open groups
-		internal static string sNextControlName, sFocusedControl;
 
 		static Vector2 Offset() { return sGroups.Count == 0 ? new Vector2(0, 0) : sGroups[sGroups.Count - 1]; }
 
@@ -76,12 +74,12 @@ namespace UnityEngine
 			return aValue;
 		}
 
-		public static void SetNextControlName(string aName) { sNextControlName = aName; }
-		public static void FocusControl(string aName) { sFocusedControl = aName; }
+		// no keyboard focus: nothing is typed into the game's GUI
+		public static void SetNextControlName(string aName) { }
+		public static void FocusControl(string aName) { }
 
 		internal static void BeginFrame()
 		{
-			LastScreen = Items;
 			Items = new List<GUIItem>();
 			matrix = Matrix4x4.identity;
 			color = Color.white;
@@ -89,11 +87,6 @@ namespace UnityEngine
 			sGroups.Clear();
 		}
 
-		internal static void Reset()
-		{
-			BeginFrame();
-			LastScreen = new List<GUIItem>();
-			sNextControlName = sFocusedControl = null;
-		}
+		internal static void Reset() { BeginFrame(); }
 	}
 }

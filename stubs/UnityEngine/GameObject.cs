@@ -50,12 +50,6 @@ namespace UnityEngine
 				if (!c.mDestroyed && c is T) return (T)(object)c;
 			return default(T);
 		}
-		public Component GetComponent(Type aType)
-		{
-			foreach (Component c in mComponents)
-				if (!c.mDestroyed && aType.IsInstanceOfType(c)) return c;
-			return null;
-		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type aType)

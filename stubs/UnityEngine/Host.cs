@@ -90,23 +90,22 @@ namespace UnityEngine
 			foreach (Transform t in aObj.transform.mChildren) MakePrefab(t.gameObject);
 		}
 
+		// one `key<TAB>int<TAB>value` a line
 		public static void LoadPrefs(string aFile)
 		{
 			if (!File.Exists(aFile)) return;
 			foreach (string lLine in File.ReadAllLines(aFile))
 			{
 				string[] p = lLine.Split('\t', 3);
-				if (p.Length < 3) continue;
-				PlayerPrefs.sValues[p[0]] = p[1] == "int" ? int.Parse(p[2], CultureInfo.InvariantCulture)
-					: p[1] == "float" ? (object)float.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
+				if (p.Length == 3) PlayerPrefs.sValues[p[0]] = int.Parse(p[2], CultureInfo.InvariantCulture);
 			}
 		}
 
 		public static void SavePrefs(string aFile)
 		{
 			List<string> lLines = new List<string>();
-			foreach (KeyValuePair<string, object> kv in PlayerPrefs.sValues)
-				lLines.Add(kv.Key + "\t" + (kv.Value is int ? "int" : kv.Value is float ? "float" : "string") + "\t" + PlayerPrefs.Format(kv.Value));
+			foreach (KeyValuePair<string, int> kv in PlayerPrefs.sValues)
+				lLines.Add(kv.Key + "\tint\t" + kv.Value.ToString(CultureInfo.InvariantCulture));
 			File.WriteAllLines(aFile, lLines);
 		}
 

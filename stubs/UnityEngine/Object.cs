@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static void Destroy(Object aObj) { Host.DestroyLater(aObj, 0f); }
 		public static void Destroy(Object aObj, float aDelay) { Host.DestroyLater(aObj, aDelay); }
 		public static void DestroyObject(Object aObj) { Host.DestroyLater(aObj, 0f); }
-		public static void DestroyObject(Object aObj, float aDelay) { Host.DestroyLater(aObj, aDelay); }
 		public static void DestroyImmediate(Object aObj) { Host.DestroyNow(aObj); }
 		public static void DontDestroyOnLoad(Object aObj)
 		{

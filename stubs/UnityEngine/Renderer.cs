@@ -32,10 +32,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Color color = Color.white;
 		readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();
 		public void SetFloat(string aName, float aValue) { mFloats[aName] = aValue; }
-		public float GetFloat(string aName) { float v; return mFloats.TryGetValue(aName, out v) ? v : 0f; }
 	}
 
 	public class ParticleEmitter : Component

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color[] mPixels;
-		internal bool mApplied;
 
 		public Texture2D(int aWidth, int aHeight)
 		{
@@ -29,7 +28,7 @@ namespace UnityEngine
 			return mPixels;
 		}
 
-		public void SetPixel(int aX, int aY, Color aColor) { Pixels()[aY * width + aX] = aColor; mApplied = false; }
+		public void SetPixel(int aX, int aY, Color aColor) { Pixels()[aY * width + aX] = aColor; }
 
 		public void SetPixels(int aX, int aY, int aWidth, int aHeight, Color[] aColors)
 		{
@@ -37,7 +36,6 @@ namespace UnityEngine
 			for (int j = 0; j < aHeight; j++)
 				for (int i = 0; i < aWidth; i++)
 					lPixels[(aY + j) * width + aX + i] = aColors[j * aWidth + i];
-			mApplied = false;
 		}
 
 		public Color[] GetPixels(int aX, int aY, int aWidth, int aHeight)
@@ -50,6 +48,7 @@ namespace UnityEngine
 			return lResult;
 		}
 
-		public void Apply() { mApplied = true; }
+		// nothing is drawn: no upload to make
+		public void Apply() { }
 	}
 }
