@@ -52,4 +52,14 @@ public class HighscoreTests
 		Assert.Contains(lFirst, aLine => aLine.StartsWith("screen texture \"mHighscoreSubmitted\""));
 		Assert.DoesNotContain(lSecond, aLine => aLine.StartsWith("screen texture \"mHighscoreSubmitted\""));
 	}
+
+	[Fact]
+	public void OnceTheDesertIsFinishedNoKeyIsAskedAndTheResultsStillGoOn()
+	{
+		List<string> lLines = Program.Run("Game", Race + "35 screen\n36 key Space\n", 39, 1, MenuTests.Prefs("SummerFinished=1"), true);
+		Assert.Contains("ExternalCall GetUserName", lLines);
+		Assert.DoesNotContain(lLines, aLine => aLine.Contains("get-key"));
+		Assert.Contains("screen button \"mButtonStyleContinue\" 530 255 144 55", lLines);
+		Assert.Equal(new[] { "Game", "EndRaceResult", "UpgradeMenu" }, MenuTests.Levels(lLines));
+	}
 }

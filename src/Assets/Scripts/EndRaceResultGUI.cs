@@ -341,7 +341,7 @@ public class EndRaceResultGUI : MonoBehaviour {
 		
 		if(!mChoiceMade)
 		{
-			if(StatsManager.IsGameKeyReady() || StatsManager.GetUserName() == "" || !StatsManager.mHighscoreEnabled)
+			if(StatsManager.IsGameKeyReady() || StatsManager.GetUserName() == "" || !StatsManager.mHighscoreEnabled || (StatsManager.IsSummerFinished() && !StatsManager.IsWinterMode()))
 			{
 				if(StatsManager.IsWinterMode())
 				{
