@@ -125,7 +125,7 @@ public static class RaceLevels
 		}
 		lManager.mObstaclesPrefabs = Obstacles();
 		lManager.mEnvironmentObjectPrefabs = Scenery();
-		lManager.mRoadblockPrefabs = aWinter ? new GameObject[] { WinterLoopRoadblock() } : new GameObject[] { Boulder(lWreck), Train(lWreck), MetalPanel(lWreck), RubberBandRoadblock() };
+		lManager.mRoadblockPrefabs = aWinter ? new GameObject[] { WinterLoopRoadblock() } : new GameObject[] { Boulder(), Train(lWreck), MetalPanel(lWreck), RubberBandRoadblock() };
 		lManager.mTrainWagonPrefabs = new GameObject[] { Prefab(Mesh("Wagon01", null, new Vector3(8, 3, 3))), Prefab(Mesh("Wagon02", null, new Vector3(8, 3, 3))) };
 		lManager.mGameDesignerTool = lDesignerTool;
 		lManager.mCamera = lCamera;
@@ -448,7 +448,7 @@ public static class RaceLevels
 	}
 
 	// The boulder falls beside the road: the roadblock sits 10 to the left of its rock (RoadManager moves it by -10).
-	static GameObject Boulder(GameObject aWreck)
+	static GameObject Boulder()
 	{
 		GameObject lRoadblock = Build.Obj("Boulder");
 		lRoadblock.tag = "Boulder";

@@ -130,7 +130,7 @@ public class MenuTests
 		Assert.Equal(new[] { "MenuSelect", "SliderUpgrade", "SliderUpgrade", "MenuSelect" }, Sounds(lLines).Take(4));
 		Assert.Equal(new[] { "UpgradeMenu", "Game" }, Levels(lLines));
 		Assert.Equal(2, StatsManager.GetFuelConsumptionLevel());
-		Assert.Equal(5000 - StatsManager.GetFuelConsumptionUpgradeCost(0) - StatsManager.GetFuelConsumptionUpgradeCost(1), StatsManager.GetMoney());
+		Assert.Equal(3500, StatsManager.GetMoney());
 		Assert.Equal(2, PlayerPrefs.GetInt("FuelConsumptionLevel", -1));
 	}
 

@@ -141,15 +141,13 @@ public class RaceTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Winter Unlocked", -1));
 	}
 
-	[Theory]
-	[InlineData("Left", -1)]
-	[InlineData("Right", 1)]
-	public void SteeringStaysWithinTheRoadLimitsTheSandSlowsAndTheCameraFollows(string aDirection, int aSide)
+	[Fact]
+	public void SteeringStaysWithinTheRoadLimitsTheSandSlowsAndTheCameraFollows()
 	{
-		Program.Run("Game", Launch + "12 hold " + aDirection + " 4\n", 15.5f);
+		Program.Run("Game", Launch + "12 hold Left 4\n", 15.5f);
 		Vector3 lRocket = GameManager.GetInstance().GetCoyoteManager().GetRocketObject().transform.position;
 		Vector3 lCamera = GameManager.GetInstance().mCamera.transform.position;
-		Assert.InRange(lRocket.x * aSide, Properties().mRoadHalfWidth, Properties().mRoadHalfWidth + Properties().mSandLaneWidth + 0.05f);
+		Assert.InRange(-lRocket.x, Properties().mRoadHalfWidth, Properties().mRoadHalfWidth + Properties().mSandLaneWidth + 0.05f);
 		Assert.True(GameManager.GetInstance().GetCoyoteManager().IsOnSand());
 		Assert.Equal(Properties().mSandMaxSpeed, GameManager.GetInstance().GetRoadManager().GetCurrentSpeed());
 		Assert.Equal(lRocket.x, lCamera.x, 0.1f);

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AnimationState
 	{
 		public string name;
-		public float time, speed = 1f, length, weight = 1f;
+		public float time, speed = 1f, length;
 		public bool enabled;
 		public int layer;
 		public WrapMode wrapMode = WrapMode.Once;
@@ -55,7 +55,6 @@ namespace UnityEngine
 			foreach (AnimationState o in mStates)
 				if (o != s && o.layer == s.layer) { o.enabled = false; o.time = 0f; }
 			if (!s.enabled) s.time = 0f;   // as Unity: a clip already playing is not rewound
-			s.weight = 1f;
 			s.enabled = true;
 			return true;
 		}
@@ -64,7 +63,6 @@ namespace UnityEngine
 		{
 			AnimationState s = this[aName];
 			if (s == null) return;
-			s.weight = aTargetWeight;
 			if (aTargetWeight > 0) s.enabled = true;
 		}
 		public void Stop() { foreach (AnimationState s in mStates) { s.enabled = false; s.time = 0f; } }

@@ -59,7 +59,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return Poll(); } }
 		public string data { get { Poll(); return mData; } }
-		public string error { get { Poll(); return mError; } }
 
 		// on the game's thread: when the answer is there, keep it and print it once
 		internal bool Poll()
@@ -76,7 +75,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum QualityLevel { Fastest = 0, Fast = 1, Simple = 2, Good = 3, Beautiful = 4, Fantastic = 5 }
+	public enum QualityLevel { Fastest = 0, Good = 3, Fantastic = 5 }
 
 	public static class QualitySettings
 	{

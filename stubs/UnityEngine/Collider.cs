@@ -1,7 +1,7 @@
-// Stand-in for Unity's UnityEngine (not the real engine): Collider, BoxCollider (trigger boxes), Rigidbody (forces kept, nothing simulated), ForceMode.
+// Stand-in for Unity's UnityEngine (not the real engine): Collider, BoxCollider (trigger boxes), Rigidbody (nothing simulated), ForceMode.
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	public enum ForceMode { Impulse = 1, VelocityChange = 2 }
 
 	public class Collider : Component
 	{
@@ -23,9 +23,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 force, torque;   // what the game applied, nothing simulated
-
-		public void AddForce(Vector3 aForce, ForceMode aMode) { force += aForce; }
-		public void AddTorque(Vector3 aTorque) { torque += aTorque; }
+		public void AddForce(Vector3 aForce, ForceMode aMode) { }
+		public void AddTorque(Vector3 aTorque) { }
 	}
 }

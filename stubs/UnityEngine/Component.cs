@@ -16,11 +16,7 @@ namespace UnityEngine
 		public Renderer renderer { get { return mGameObject.renderer; } }
 		public Camera camera { get { return mGameObject.camera; } }
 		public AudioSource audio { get { return mGameObject.audio; } }
-		public Animation animation { get { return mGameObject.animation; } }
-		public Rigidbody rigidbody { get { return mGameObject.rigidbody; } }
-		public Collider collider { get { return mGameObject.collider; } }
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 
 		internal virtual void EngineStart() { }
@@ -104,9 +100,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 aTranslation) { Translate(aTranslation, Space.Self); }
 		public void Translate(Vector3 aTranslation, Space aRelativeTo) { position += aRelativeTo == Space.World ? aTranslation : rotation * aTranslation; }
-		public void Translate(float aX, float aY, float aZ) { Translate(new Vector3(aX, aY, aZ), Space.Self); }
 		public void Translate(float aX, float aY, float aZ, Space aRelativeTo) { Translate(new Vector3(aX, aY, aZ), aRelativeTo); }
-		public void Rotate(Vector3 aEulerAngles) { Rotate(aEulerAngles, Space.Self); }
 		public void Rotate(Vector3 aEulerAngles, Space aRelativeTo) { Turn(Quaternion.Euler(aEulerAngles), aRelativeTo); }
 		public void Rotate(Vector3 aAxis, float aAngle) { Rotate(aAxis, aAngle, Space.Self); }
 		public void Rotate(Vector3 aAxis, float aAngle, Space aRelativeTo) { Turn(Quaternion.AngleAxis(aAngle, aAxis), aRelativeTo); }

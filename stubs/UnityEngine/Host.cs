@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static Action<string> LevelBuilder;
 		public static Action<string> Print = Console.WriteLine;
 		public static Action<string, object[]> ExternalCallHandler;
-		public static string LoadedLevel;
 
 		static readonly List<GameObject> sScene = new List<GameObject>();
 		static readonly List<KeyValuePair<Object, float>> sDestroys = new List<KeyValuePair<Object, float>>();
@@ -31,7 +30,6 @@ namespace UnityEngine
 			sOverlaps.Clear();
 			sRequests.Clear();
 			sPendingLevel = null;
-			LoadedLevel = null;
 			Time.Reset();
 			Input.Reset();
 			GUI.Reset();
@@ -77,7 +75,6 @@ namespace UnityEngine
 			foreach (GameObject g in lUnload) DestroyNow(g, true);
 			List<GameObject> lSurvivors = SceneObjects();
 			if (LevelBuilder != null) LevelBuilder(aName);
-			LoadedLevel = aName;
 			if (!sLevels.Contains(aName)) sLevels.Add(aName);
 			foreach (GameObject g in lSurvivors)
 				SendToAll(g, "OnLevelWasLoaded", typeof(int), sLevels.IndexOf(aName));

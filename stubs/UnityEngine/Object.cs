@@ -13,7 +13,6 @@ namespace UnityEngine
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
 		public static bool operator ==(Object a, Object b) { return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object o) { return o == null ? mDestroyed : ReferenceEquals(this, o); }
 		public override int GetHashCode() { return mId; }
 

@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine (not the real engine): Renderer, Material, ParticleEmitter/Animator/Renderer, GUITexture (plain values, nothing drawn).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -32,8 +30,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();
-		public void SetFloat(string aName, float aValue) { mFloats[aName] = aValue; }
+		public void SetFloat(string aName, float aValue) { }
 	}
 
 	public class ParticleEmitter : Component
