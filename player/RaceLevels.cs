@@ -136,7 +136,8 @@ public static class RaceLevels
 		lManager.mCoyoteLauncherPrefab = Launcher();
 		lManager.mWreckPrefab = lWreck;
 		lManager.mPlanePhysicPrefab = Prefab(Build.Mesh("PlanePhysic"));
-		lManager.mLauncherSpritePrefab = Prefab(Build.Mesh("LauncherSprite"));
+		// in the scene: the launch destroys it as the Road Runner runs past
+		lManager.mLauncherSpritePrefab = Build.Mesh("LauncherSprite");
 		lManager.mExplosionMark = Prefab(Build.Mesh("ExplosionMark"));
 		lMusic.clip = lManager.mMusicMain = Build.Clip("mMusicMain", 60);
 		lManager.mMusicIntro = Build.Clip("mMusicIntro", 20);

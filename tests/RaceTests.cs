@@ -48,6 +48,8 @@ public class RaceTests
 		Assert.Contains(aSound, MenuTests.Sounds(lLines));
 		Assert.Equal(aLevels.Split(' '), MenuTests.Levels(lLines));
 		Assert.Equal(aBoosted, GameManager.GetInstance().GetRoadManager().GetCurrentSpeed() > Properties().mBaseMaxSpeed);
+		// the Road Runner's run past the launcher takes its sprite away
+		Assert.DoesNotContain(Host.SceneObjects(), aObj => aObj.name == "LauncherSprite");
 	}
 
 	[Fact]
@@ -75,6 +77,15 @@ public class RaceTests
 		Assert.Equal(lRoad.GetMaxSpeed() - 10, lRoad.GetCurrentSpeed());
 		Assert.Equal(2, StatsManager.GetAttemptNumberObstacleDodged());
 		Assert.Equal(2 * Properties().mObstacleDodgedPoints, StatsManager.GetAttemptObstaclePoints());
+	}
+
+	[Fact]
+	public void APianoThatLandsAheadBreaksWithItsOwnDust()
+	{
+		// on the sand from 44 s the rocket is slow enough for a piano ahead to land
+		Program.Run("Game", Upgraded + "44 hold Left 8\n", 51, 1, UpgradedPrefs());
+		Transform lObstacle = Host.SceneObjects().Single(aObj => aObj.name == "PianoBroken(Clone)").transform.parent;
+		Assert.Equal(new[] { "PianoBroken(Clone)", "FX_06(Clone)" }, Enumerable.Range(0, lObstacle.childCount).Select(i => lObstacle.GetChild(i).name));
 	}
 
 	[Fact]

@@ -34,4 +34,16 @@ public class WinterTests
 		Assert.Equal(aPassed == 1, StatsManager.GetFuel() > 0);
 		Assert.True(aPassed == 0 || GameManager.GetInstance().GetCoyoteManager().GetCoyoteObject().animation.IsPlaying("Winter_IceLoop"));
 	}
+
+	// the fuel runs out while the timing bar is up: the minigame ends there, slow motion and all
+	[Fact]
+	public void FuelRunningOutInTheWinterLoopBarEndsItsSlowMotion()
+	{
+		Program.Run("GameWinter", Skate, 18.8f);
+		Assert.True(Time.timeScale < 1);
+		StatsManager.SetFuel(0);
+		Host.Frame(1f / 30f);
+		Host.Frame(1f / 30f);
+		Assert.Equal(1, Time.timeScale);
+	}
 }

@@ -46,7 +46,7 @@ public class IntroductionSequence
         mCoyote = aCoyote;
         mRoadRunner = aRoadRunner;
         mCoyoteLauncher = aCoyoteLauncher;
-
+        mLauncherSprite = aLauncherSprite;
 
         mCoyoteLauncher = (GameObject)Object.Instantiate(aCoyoteLauncher);
         GameObject envObj = null;

@@ -281,14 +281,14 @@ public class UpgradeScreenGUI : MonoBehaviour
 			break;
 		}
 		mCurrentID = 0;
+		mStyleOverThumb = mSliderThumbStyle.hover.background;
+		mStyleActiveThumb = mSliderThumbStyle.active.background;
+		mStyleOverButton = customButtonStyle.hover.background;
+		mStyleActiveButton = customButtonStyle.active.background;
+		mStyleOverQuit = customButtonExit.hover.background;
+		mStyleActiveQuit = customButtonExit.active.background;
 		if (StatsManager.IsFirstTimeInUpgradeScreen())
 		{
-			mStyleOverThumb = mSliderThumbStyle.hover.background;
-			mStyleActiveThumb = mSliderThumbStyle.active.background;
-			mStyleOverButton = customButtonStyle.hover.background;
-			mStyleActiveButton = customButtonStyle.active.background;
-			mStyleOverQuit = customButtonExit.hover.background;
-			mStyleActiveQuit = customButtonExit.active.background;
 			mSliderThumbStyle.hover.background = mSliderThumbStyle.normal.background;
 			mSliderThumbStyle.active.background = mSliderThumbStyle.normal.background;
 			customButtonStyle.hover.background = customButtonStyle.normal.background;
@@ -382,7 +382,7 @@ public class UpgradeScreenGUI : MonoBehaviour
 		{
 			mPosSlider[aID] = num6;
 		}
-		else if (Input.mousePosition.x > aPos.x && Input.mousePosition.x < aPos.x + 192f && (float)Screen.height - Input.mousePosition.y > aPos.y && (float)Screen.height - Input.mousePosition.y < aPos.y + 40f)
+		else if ((float)Input.mousePosition.x / (float)Screen.width > aPos.x / 688f && (float)Input.mousePosition.x / (float)Screen.width < (aPos.x + 192f) / 688f && (((float)Screen.height - Input.mousePosition.y) / (float)Screen.height > aPos.y / 375f) && (((float)Screen.height - Input.mousePosition.y) / (float)Screen.height < (aPos.y + 40f) / 375f))
 		{
 			mCurrentID = aID;
 		}

@@ -43,7 +43,8 @@ public class FallingObjectObstacle : MonoBehaviour {
 
 
 		if (!mFalling) {
-			if(mSpawnedObject.tag.CompareTo("Piano") == 0)
+			bool aIsPiano = !mSpawnedFX && mSpawnedObject.tag.CompareTo("Piano") == 0;
+			if(aIsPiano)
 			{
 				Destroy(mSpawnedObject);
 
@@ -56,7 +57,7 @@ public class FallingObjectObstacle : MonoBehaviour {
 			if(!mSpawnedFX)
 			{
 				mSpawnedFX = true;
-				if(mSpawnedObject.tag.CompareTo("Piano") == 0)
+				if(aIsPiano)
 				{
 					GameManager.GetInstance().GetFXManager().SpawnFXSelfManaged(6, gameObject, Vector3.zero, true);
 				}

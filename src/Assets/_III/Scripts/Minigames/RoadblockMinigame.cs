@@ -90,6 +90,7 @@ public class RoadblockMinigame
 			GameManager.GetInstance().GetCameraManager().ResetZoom();
 			mGrayScaleEffect.enabled = false;
 			mGUI.MiniGameEnd();
+			mIsFinish = true;
 		}
 		if(mIsFinish == false)
 		{
