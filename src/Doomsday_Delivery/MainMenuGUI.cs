@@ -522,6 +522,7 @@ public class MainMenuGUI : MonoBehaviour
 							mInstaWinterBox = false;
 
 							mCamBoxMoved = false;
+							mLaptopSoundPlayed = false;
 
 							mTimer = 0.0f;
 
@@ -546,6 +547,7 @@ public class MainMenuGUI : MonoBehaviour
 							mInstaWinterBox = false;
 
 							mCamBoxMoved = false;
+							mLaptopSoundPlayed = false;
 
 							mTimer = 0.0f;
 
@@ -569,9 +571,9 @@ public class MainMenuGUI : MonoBehaviour
 					rect_b = new Rect(153, 192, 32, 32);
 					GUI.DrawTexture(rect_b, mLoader[Mathf.FloorToInt(mLoaderFrame)]);
 
-					float scale_width = NumberWriter.GetInstance().WriteNumbersSmall(new Vector2(150.0f, 198.0f), "" + i, false) + 16.0f;
+					float scale_width = NumberWriter.GetInstance().WriteNumbersSmall(new Vector2(150.0f, 198.0f), "" + (StatsManager.IsWinterMode() ? j : i), false) + 16.0f;
 
-					NumberWriter.GetInstance().WriteNumbersSmall(new Vector2(170.0f - scale_width / 2.0f, 225.0f),"" + i, true);
+					NumberWriter.GetInstance().WriteNumbersSmall(new Vector2(170.0f - scale_width / 2.0f, 225.0f),"" + (StatsManager.IsWinterMode() ? j : i), true);
 					rect_b = new Rect(170.0f - scale_width / 2.0f + (scale_width - 16.0f) + 2.0f, 225.0f, 16, 16);
 					GUI.DrawTexture(rect_b, mPercent);
 				}

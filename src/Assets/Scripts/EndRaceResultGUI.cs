@@ -141,7 +141,7 @@ public class EndRaceResultGUI : MonoBehaviour {
 
     
 		attemptMinutes = Mathf.FloorToInt(StatsManager.GetAttemptTime()/60f);
-		attemptSeconds = Mathf.RoundToInt(StatsManager.GetAttemptTime()%60f);		
+		attemptSeconds = Mathf.FloorToInt(StatsManager.GetAttemptTime()%60f);		
 	}
 	
 	void OnGUI()

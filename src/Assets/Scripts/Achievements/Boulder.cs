@@ -126,11 +126,11 @@ public class Boulder : MonoBehaviour {
 		{
 			
 			mMissile.renderer.enabled = false;
-			mPlasmaColor[0].a -= 255f * Time.deltaTime;
-			mPlasmaColor[1].a -= 255f * Time.deltaTime;
-			mPlasmaColor[2].a -= 255f * Time.deltaTime;
-			mPlasmaColor[3].a -= 255f * Time.deltaTime;
-			mPlasmaColor[4].a -= 255f * Time.deltaTime;
+			mPlasmaColor[0].a -= Time.deltaTime;
+			mPlasmaColor[1].a -= Time.deltaTime;
+			mPlasmaColor[2].a -= Time.deltaTime;
+			mPlasmaColor[3].a -= Time.deltaTime;
+			mPlasmaColor[4].a -= Time.deltaTime;
 
 			if (mMissile.transform.GetChildCount() > 0)
 			{

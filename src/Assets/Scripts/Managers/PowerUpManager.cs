@@ -80,6 +80,7 @@ public class PowerUpManager
 					mFXInvincibility = GameManager.GetInstance().GetFXManager().SpawnFXSelfManaged(9,mRocket, new Vector3(0.0f, 0.5f, 0.0f), true);
 					mInvincibility.timeLeft = aTime;
 					mInvincibility.applied = false;
+					mInvincibility.active = true;
 					mActivePowers.Add(mInvincibility);
 					mGUI.PowerUpShow(PowerType.INVINCIBILITY);
 				}
@@ -96,6 +97,7 @@ public class PowerUpManager
 				{
 					mMiniCoyote.timeLeft = aTime;
 					mMiniCoyote.applied = false;
+					mMiniCoyote.active = true;
 
 					mActivePowers.Add(mMiniCoyote);
 					mGUI.PowerUpShow(PowerType.MINI_COYOTE);
@@ -117,6 +119,7 @@ public class PowerUpManager
 					GameManager.GetInstance().GetCameraManager().SpeedBoost(0.5f,5.0f,6.0f,12.0f,12.0f);
 					mSpeedBoost.timeLeft = aTime;
 					mSpeedBoost.applied = false;
+					mSpeedBoost.active = true;
 
 					mActivePowers.Add(mSpeedBoost);
 					mGUI.PowerUpShow(PowerType.SPEED_BOOST);
@@ -139,6 +142,7 @@ public class PowerUpManager
 					GameManager.GetInstance().GetCameraManager().SpeedBoost(0.5f,7.0f,8.0f,15.0f,15.0f);
 					mMegaBoost.timeLeft = aTime;
 					mMegaBoost.applied = false;
+					mMegaBoost.active = true;
 
 					mActivePowers.Add(mMegaBoost);
 					mGUI.PowerUpShow(PowerType.MEGA_BOOST);

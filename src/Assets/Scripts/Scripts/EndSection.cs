@@ -303,19 +303,19 @@ public class EndSection : MonoBehaviour
 			
 			for(int i = 0; i < mWreck1.transform.GetChildCount(); ++i)
 			{
-				mWreck1.transform.GetChild(i).gameObject.rigidbody.AddForce(new Vector3(Random.Range(-8, 8), Random.Range(2, 3), Random.Range(-5, -15)), ForceMode.Impulse);
+				mWreck1.transform.GetChild(i).gameObject.rigidbody.AddForce(new Vector3(Random.Range(-8, 8), Random.Range(2, 4), Random.Range(-5, -15)), ForceMode.Impulse);
 				mWreck1.transform.GetChild(i).gameObject.rigidbody.AddTorque(new Vector3(Random.value * 150, Random.value * 150, Random.value * 150));
 			}
 			
 			for(int i = 0; i < mWreck2.transform.GetChildCount(); ++i)
 			{
-				mWreck2.transform.GetChild(i).gameObject.rigidbody.AddForce(new Vector3(Random.Range(-8, 8), Random.Range(2, 3), Random.Range(-5, -20)), ForceMode.Impulse);
+				mWreck2.transform.GetChild(i).gameObject.rigidbody.AddForce(new Vector3(Random.Range(-8, 8), Random.Range(2, 4), Random.Range(-5, -20)), ForceMode.Impulse);
 				mWreck2.transform.GetChild(i).gameObject.rigidbody.AddTorque(new Vector3(Random.value * 150, Random.value * 150, Random.value * 150));
 			}
 			
 			for(int i = 0; i < mWreck3.transform.GetChildCount(); ++i)
 			{
-				mWreck3.transform.GetChild(i).gameObject.rigidbody.AddForce(new Vector3(Random.Range(-8, 8), Random.Range(2, 3), Random.Range(-10, -25)), ForceMode.Impulse);
+				mWreck3.transform.GetChild(i).gameObject.rigidbody.AddForce(new Vector3(Random.Range(-8, 8), Random.Range(2, 4), Random.Range(-10, -25)), ForceMode.Impulse);
 				mWreck3.transform.GetChild(i).gameObject.rigidbody.AddTorque(new Vector3(Random.value * 150, Random.value * 150, Random.value * 150));
 			}
 		}
