@@ -184,37 +184,37 @@ public class UpgradeScreenGUI : MonoBehaviour
 
 	public delegate void LevelDown();
 
-	private UpgradeScreenGUI.LevelUp mLevelUpFuncFuel;
+	private LevelUp mLevelUpFuncFuel;
 
-	private UpgradeScreenGUI.LevelDown mLevelDownFuncFuel;
+	private LevelDown mLevelDownFuncFuel;
 
-	private UpgradeScreenGUI.LevelUp mLevelUpFuncAcc;
+	private LevelUp mLevelUpFuncAcc;
 
-	private UpgradeScreenGUI.LevelDown mLevelDownFuncAcc;
+	private LevelDown mLevelDownFuncAcc;
 
-	private UpgradeScreenGUI.LevelUp mLevelUpFuncArmor;
+	private LevelUp mLevelUpFuncArmor;
 
-	private UpgradeScreenGUI.LevelDown mLevelDownFuncArmor;
+	private LevelDown mLevelDownFuncArmor;
 
-	private UpgradeScreenGUI.LevelUp mLevelUpFuncRocket;
+	private LevelUp mLevelUpFuncRocket;
 
-	private UpgradeScreenGUI.LevelDown mLevelDownFuncRocket;
+	private LevelDown mLevelDownFuncRocket;
 
-	private UpgradeScreenGUI.LevelUp mLevelUpFuncRemote;
+	private LevelUp mLevelUpFuncRemote;
 
-	private UpgradeScreenGUI.LevelDown mLevelDownFuncRemote;
+	private LevelDown mLevelDownFuncRemote;
 
-	private UpgradeScreenGUI.LevelUp mLevelUpFuncScissors;
+	private LevelUp mLevelUpFuncScissors;
 
-	private UpgradeScreenGUI.LevelDown mLevelDownFuncScissors;
+	private LevelDown mLevelDownFuncScissors;
 
-	private UpgradeScreenGUI.LevelUp mLevelUpFuncSpring;
+	private LevelUp mLevelUpFuncSpring;
 
-	private UpgradeScreenGUI.LevelDown mLevelDownFuncSpring;
+	private LevelDown mLevelDownFuncSpring;
 
-	private UpgradeScreenGUI.LevelUp mLevelUpFuncClothing;
+	private LevelUp mLevelUpFuncClothing;
 
-	private UpgradeScreenGUI.LevelDown mLevelDownFuncClothing;
+	private LevelDown mLevelDownFuncClothing;
 
 	private void Start()
 	{
@@ -306,8 +306,8 @@ public class UpgradeScreenGUI : MonoBehaviour
 		}
 		if (string.Compare(aObj.name, 0, "ArmorUpgrade", 0, 5) == 0)
 		{
-			int num = System.Convert.ToInt32(aObj.name.Substring(12, 2), 10);
-			if (StatsManager.GetArmorLevel() < num)
+			int requiredLevel = System.Convert.ToInt32(aObj.name.Substring(12, 2), 10);
+			if (StatsManager.GetArmorLevel() < requiredLevel)
 			{
 				aObj.renderer.enabled = false;
 			}
@@ -318,8 +318,8 @@ public class UpgradeScreenGUI : MonoBehaviour
 		}
 		if (string.Compare(aObj.name, 0, "FuelUpgrade", 0, 4) == 0)
 		{
-			int num2 = System.Convert.ToInt32(aObj.name.Substring(11, 2), 10);
-			if (StatsManager.GetFuelConsumptionLevel() < num2)
+			int requiredLevel = System.Convert.ToInt32(aObj.name.Substring(11, 2), 10);
+			if (StatsManager.GetFuelConsumptionLevel() < requiredLevel)
 			{
 				aObj.renderer.enabled = false;
 			}
@@ -330,8 +330,8 @@ public class UpgradeScreenGUI : MonoBehaviour
 		}
 		if (string.Compare(aObj.name, 0, "SpeedUpgrade", 0, 5) == 0)
 		{
-			int num3 = System.Convert.ToInt32(aObj.name.Substring(12, 2), 10);
-			if (StatsManager.GetAccelerationLevel() < num3)
+			int requiredLevel = System.Convert.ToInt32(aObj.name.Substring(12, 2), 10);
+			if (StatsManager.GetAccelerationLevel() < requiredLevel)
 			{
 				aObj.renderer.enabled = false;
 			}
@@ -344,35 +344,31 @@ public class UpgradeScreenGUI : MonoBehaviour
 
 	private void UpgradeBarSetupSpecial(Vector2 aPos, int aOldLevel, int aLevel, int aLevelCanBuy, LevelUp aLvlUpFunc, LevelDown aLvlDownFunc, int aID)
 	{
-		int num = 0;
-		int num2 = aLevelCanBuy * 54;
-		int num3 = (aLevel - aOldLevel) * 54;
-		float num4 = (float)aOldLevel;
-		float num5 = (float)(aLevel + aLevelCanBuy);
+		int acquiredWidth = 0;
+		int canBuyWidth = aLevelCanBuy * 54;
+		int purchasedWidth = (aLevel - aOldLevel) * 54;
+		float minSliderPos = aOldLevel;
+		float maxSliderPos = aLevel + aLevelCanBuy;
 		switch (aOldLevel)
 		{
 		case 0:
-			num = 0;
+			acquiredWidth = 0;
 			break;
 		case 1:
-			num = 54;
+			acquiredWidth = 54;
 			break;
 		case 2:
-			num = 108;
+			acquiredWidth = 108;
 			break;
 		case 3:
-			num = 162;
+			acquiredWidth = 162;
 			break;
 		}
-		Rect position = new Rect(aPos.x + 10f, aPos.y + 10f, 180f, 30f);
-		GUI.DrawTexture(position, mTextureBack);
-		Rect position2 = new Rect(aPos.x + 14f, aPos.y + 11f, (float)num, 16f);
-		GUI.DrawTexture(position2, mAlreadyAcquired);
-		Rect position3 = new Rect(aPos.x + 14f + (float)num + (float)num3, aPos.y + 11f, (float)num2, 16f);
-		GUI.DrawTexture(position3, mCanBuy);
-		Rect position4 = new Rect(aPos.x + 14f + (float)num, aPos.y + 11f, (float)num3, 16f);
-		GUI.DrawTexture(position4, mUpgradeDone);
-		float num6 = mPosSlider[aID];
+		GUI.DrawTexture(new Rect(aPos.x + 10f, aPos.y + 10f, 180f, 30f), mTextureBack);
+		GUI.DrawTexture(new Rect(aPos.x + 14f, aPos.y + 11f, acquiredWidth, 16f), mAlreadyAcquired);
+		GUI.DrawTexture(new Rect(aPos.x + 14f + acquiredWidth + purchasedWidth, aPos.y + 11f, canBuyWidth, 16f), mCanBuy);
+		GUI.DrawTexture(new Rect(aPos.x + 14f + acquiredWidth, aPos.y + 11f, purchasedWidth, 16f), mUpgradeDone);
+		float previousSliderPos = mPosSlider[aID];
 		mPosSlider[aID] = GUI.HorizontalSlider(new Rect(aPos.x, aPos.y, 192f, 40f), mPosSlider[aID], 0f, 3f, mSliderStyle02, mSliderThumbStyle);
 		if (Input.GetMouseButtonUp(0))
 		{
@@ -380,25 +376,25 @@ public class UpgradeScreenGUI : MonoBehaviour
 		}
 		if (StatsManager.IsFirstTimeInUpgradeScreen())
 		{
-			mPosSlider[aID] = num6;
+			mPosSlider[aID] = previousSliderPos;
 		}
-		else if ((float)Input.mousePosition.x / (float)Screen.width > aPos.x / 688f && (float)Input.mousePosition.x / (float)Screen.width < (aPos.x + 192f) / 688f && (((float)Screen.height - Input.mousePosition.y) / (float)Screen.height > aPos.y / 375f) && (((float)Screen.height - Input.mousePosition.y) / (float)Screen.height < (aPos.y + 40f) / 375f))
+		else if (Input.mousePosition.x / Screen.width > aPos.x / 688f && Input.mousePosition.x / Screen.width < (aPos.x + 192f) / 688f && ((Screen.height - Input.mousePosition.y) / Screen.height > aPos.y / 375f) && ((Screen.height - Input.mousePosition.y) / Screen.height < (aPos.y + 40f) / 375f))
 		{
 			mCurrentID = aID;
 		}
-		if (mPosSlider[aID] <= num4)
+		if (mPosSlider[aID] <= minSliderPos)
 		{
-			mPosSlider[aID] = num4;
+			mPosSlider[aID] = minSliderPos;
 		}
-		if (mPosSlider[aID] >= num5)
+		if (mPosSlider[aID] >= maxSliderPos)
 		{
-			mPosSlider[aID] = num5;
+			mPosSlider[aID] = maxSliderPos;
 		}
-		if (mPosSlider[aID] >= (float)(aLevel + 1))
+		if (mPosSlider[aID] >= aLevel + 1)
 		{
 			aLvlUpFunc();
 		}
-		if (mPosSlider[aID] <= (float)(aLevel - 1))
+		if (mPosSlider[aID] <= aLevel - 1)
 		{
 			aLvlDownFunc();
 		}
@@ -406,69 +402,65 @@ public class UpgradeScreenGUI : MonoBehaviour
 
 	private void UpgradeBarSetup(Vector2 aPos, int aOldLevel, int aLevel, int aLevelCanBuy, LevelUp aLvlUpFunc, LevelDown aLvlDownFunc, int aID)
 	{
-		int num = aOldLevel * 15 + 5;
-		int num2 = 0;
-		int num3 = aLevel - aOldLevel;
-		int num4 = 0;
-		float num5 = (float)aOldLevel;
-		float num6 = (float)(aLevel + aLevelCanBuy);
-		if (num3 > 0)
+		int acquiredWidth = aOldLevel * 15 + 5;
+		int canBuyWidth = 0;
+		int purchasedLevels = aLevel - aOldLevel;
+		int purchasedWidth = 0;
+		float minSliderPos = aOldLevel;
+		float maxSliderPos = aLevel + aLevelCanBuy;
+		if (purchasedLevels > 0)
 		{
-			num4 += num3 * 15;
+			purchasedWidth += purchasedLevels * 15;
 			if (aOldLevel == 0)
 			{
-				num4 += 5;
+				purchasedWidth += 5;
 			}
 			if (aLevel == 10)
 			{
-				num4 += 5;
+				purchasedWidth += 5;
 			}
 		}
 		if (aLevel == 0 && aLevelCanBuy > 0)
 		{
 			aLevelCanBuy--;
-			num2 += 20;
+			canBuyWidth += 20;
 			if (aLevelCanBuy == 9)
 			{
-				num2 += 20;
+				canBuyWidth += 20;
 			}
 		}
 		if (aLevelCanBuy + aLevel >= 10)
 		{
-			num2 += 20;
+			canBuyWidth += 20;
 		}
-		num2 += aLevelCanBuy * 15;
+		canBuyWidth += aLevelCanBuy * 15;
 		if (aLevel == 10)
 		{
-			if (mPosSlider[aID] >= (float)(aLevel + 1))
+			if (mPosSlider[aID] >= aLevel + 1)
 			{
 				mUpdateRocket = true;
 				aLvlUpFunc();
 			}
-			if (mPosSlider[aID] <= (float)(aLevel - 1))
+			if (mPosSlider[aID] <= aLevel - 1)
 			{
 				mUpdateRocket = true;
 				aLvlDownFunc();
 			}
-			num2 = 0;
+			canBuyWidth = 0;
 		}
 		if (aOldLevel == 10)
 		{
-			num += 5;
+			acquiredWidth += 5;
 		}
 		else if (aOldLevel == 0)
 		{
-			num = 0;
+			acquiredWidth = 0;
 		}
-		Rect position = new Rect(aPos.x + 10f, aPos.y + 10f, 180f, 30f);
-		GUI.DrawTexture(position, mTextureBack);
-		Rect position2 = new Rect(aPos.x + 14f, aPos.y + 11f, (float)num, 16f);
-		GUI.DrawTexture(position2, mAlreadyAcquired);
-		Rect position3 = new Rect(aPos.x + 14f + (float)num + (float)num4, aPos.y + 11f, (float)num2, 16f);
-		GUI.DrawTexture(position3, mCanBuy);
-		Rect position4 = new Rect(aPos.x + 14f + (float)num, aPos.y + 11f, (float)num4, 16f);
-		GUI.DrawTexture(position4, mUpgradeDone);
-		float num7 = mPosSlider[aID];
+		GUI.DrawTexture(new Rect(aPos.x + 10f, aPos.y + 10f, 180f, 30f), mTextureBack);
+		GUI.DrawTexture(new Rect(aPos.x + 14f, aPos.y + 11f, acquiredWidth, 16f), mAlreadyAcquired);
+		GUI.DrawTexture(new Rect(aPos.x + 14f + acquiredWidth + purchasedWidth, aPos.y + 11f, canBuyWidth, 16f), mCanBuy);
+		GUI.DrawTexture(new Rect(aPos.x + 14f + acquiredWidth, aPos.y + 11f, purchasedWidth, 16f), mUpgradeDone);
+		float previousSliderPos = mPosSlider[aID];
 		mPosSlider[aID] = GUI.HorizontalSlider(new Rect(aPos.x, aPos.y, 192f, 40f), mPosSlider[aID], 0f, 10f, mSliderStyle, mSliderThumbStyle);
 		if (Input.GetMouseButtonUp(0))
 		{
@@ -476,28 +468,28 @@ public class UpgradeScreenGUI : MonoBehaviour
 		}
 		if (StatsManager.IsFirstTimeInUpgradeScreen())
 		{
-			mPosSlider[aID] = num7;
+			mPosSlider[aID] = previousSliderPos;
 		}
-		else if ((float)Input.mousePosition.x / (float)Screen.width > aPos.x / 688f && (float)Input.mousePosition.x / (float)Screen.width < (aPos.x + 192f) / 688f && (((float)Screen.height - Input.mousePosition.y) / (float)Screen.height > aPos.y / 375f) && (((float)Screen.height - Input.mousePosition.y) / (float)Screen.height < (aPos.y + 40f) / 375f))
+		else if (Input.mousePosition.x / Screen.width > aPos.x / 688f && Input.mousePosition.x / Screen.width < (aPos.x + 192f) / 688f && ((Screen.height - Input.mousePosition.y) / Screen.height > aPos.y / 375f) && ((Screen.height - Input.mousePosition.y) / Screen.height < (aPos.y + 40f) / 375f))
 		{
 			mIsOnOneDevice = true;
 			mCurrentID = aID;
 		}
-		if (mPosSlider[aID] <= num5)
+		if (mPosSlider[aID] <= minSliderPos)
 		{
-			mPosSlider[aID] = num5;
+			mPosSlider[aID] = minSliderPos;
 		}
-		if (mPosSlider[aID] >= num6)
+		if (mPosSlider[aID] >= maxSliderPos)
 		{
-			mPosSlider[aID] = num6;
+			mPosSlider[aID] = maxSliderPos;
 		}
-		if (mPosSlider[aID] >= (float)(aLevel + 1))
+		if (mPosSlider[aID] >= aLevel + 1)
 		{
 			mUpdateRocket = true;
 			aLvlUpFunc();
 			SoundFXManager.GetInstance().PlaySound("SliderUpgrade");
 		}
-		if (mPosSlider[aID] <= (float)(aLevel - 1))
+		if (mPosSlider[aID] <= aLevel - 1)
 		{
 			mUpdateRocket = true;
 			aLvlDownFunc();
@@ -519,150 +511,121 @@ public class UpgradeScreenGUI : MonoBehaviour
 			switch (mCurrentID)
 			{
 			case 3:
-				mRemoteObj.transform.localEulerAngles = default(Vector3);
-				mRocketObj.transform.localEulerAngles = default(Vector3);
-				mScissorsObj.transform.localEulerAngles = default(Vector3);
+				mRemoteObj.transform.localEulerAngles = Vector3.zero;
+				mRocketObj.transform.localEulerAngles = Vector3.zero;
+				mScissorsObj.transform.localEulerAngles = Vector3.zero;
 				mSpringObj.transform.localEulerAngles = new Vector3(0f, mSpringObj.transform.localEulerAngles.y + 100f * Time.deltaTime, 0f);
 				break;
 			case 4:
-				mRemoteObj.transform.localEulerAngles = default(Vector3);
-				mSpringObj.transform.localEulerAngles = default(Vector3);
-				mScissorsObj.transform.localEulerAngles = default(Vector3);
+				mRemoteObj.transform.localEulerAngles = Vector3.zero;
+				mSpringObj.transform.localEulerAngles = Vector3.zero;
+				mScissorsObj.transform.localEulerAngles = Vector3.zero;
 				mRocketObj.transform.localEulerAngles = new Vector3(0f, mRocketObj.transform.localEulerAngles.y + 100f * Time.deltaTime, 0f);
 				break;
 			case 5:
-				mRemoteObj.transform.localEulerAngles = default(Vector3);
-				mRocketObj.transform.localEulerAngles = default(Vector3);
-				mSpringObj.transform.localEulerAngles = default(Vector3);
+				mRemoteObj.transform.localEulerAngles = Vector3.zero;
+				mRocketObj.transform.localEulerAngles = Vector3.zero;
+				mSpringObj.transform.localEulerAngles = Vector3.zero;
 				mScissorsObj.transform.localEulerAngles = new Vector3(0f, mScissorsObj.transform.localEulerAngles.y + 100f * Time.deltaTime, 0f);
 				break;
 			case 6:
-				mSpringObj.transform.localEulerAngles = default(Vector3);
-				mRocketObj.transform.localEulerAngles = default(Vector3);
-				mScissorsObj.transform.localEulerAngles = default(Vector3);
+				mSpringObj.transform.localEulerAngles = Vector3.zero;
+				mRocketObj.transform.localEulerAngles = Vector3.zero;
+				mScissorsObj.transform.localEulerAngles = Vector3.zero;
 				mRemoteObj.transform.localEulerAngles = new Vector3(0f, mRemoteObj.transform.localEulerAngles.y + 100f * Time.deltaTime, 0f);
 				break;
 			}
 			return;
 		}
-		mRemoteObj.transform.localEulerAngles = default(Vector3);
-		mSpringObj.transform.localEulerAngles = default(Vector3);
-		mRocketObj.transform.localEulerAngles = default(Vector3);
-		mScissorsObj.transform.localEulerAngles = default(Vector3);
+		mRemoteObj.transform.localEulerAngles = Vector3.zero;
+		mSpringObj.transform.localEulerAngles = Vector3.zero;
+		mRocketObj.transform.localEulerAngles = Vector3.zero;
+		mScissorsObj.transform.localEulerAngles = Vector3.zero;
 	}
 
 	private void OnGUI()
 	{
-		float num = 688f;
-		float num2 = 375f;
-		Quaternion identity = Quaternion.identity;
-		GUI.matrix = Matrix4x4.TRS(Vector3.zero, identity, new Vector3((float)Screen.width / num, (float)Screen.height / num2, 1f));
-		int num3 = 0;
+		float designWidth = 688f;
+		float designHeight = 375f;
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Screen.width / designWidth, Screen.height / designHeight, 1f));
+		int upgradeCost = 0;
 		switch (mCurrentID)
 		{
 		case 0:
-			num3 = StatsManager.GetFuelConsumptionUpgradeCost();
+			upgradeCost = StatsManager.GetFuelConsumptionUpgradeCost();
 			break;
 		case 1:
-			num3 = StatsManager.GetAccelerationUpgradeCost();
+			upgradeCost = StatsManager.GetAccelerationUpgradeCost();
 			break;
 		case 2:
-			num3 = StatsManager.GetArmorUpgradeCost();
+			upgradeCost = StatsManager.GetArmorUpgradeCost();
 			break;
 		case 3:
-			num3 = StatsManager.GetSPRINGConsumptionUpgradeCost();
+			upgradeCost = StatsManager.GetSPRINGConsumptionUpgradeCost();
 			break;
 		case 4:
-			num3 = StatsManager.GetROCKETConsumptionUpgradeCost();
+			upgradeCost = StatsManager.GetROCKETConsumptionUpgradeCost();
 			break;
 		case 5:
-			num3 = StatsManager.GetSCISSORSConsumptionUpgradeCost();
+			upgradeCost = StatsManager.GetSCISSORSConsumptionUpgradeCost();
 			break;
 		case 6:
-			num3 = StatsManager.GetREMOTEConsumptionUpgradeCost();
+			upgradeCost = StatsManager.GetREMOTEConsumptionUpgradeCost();
 			break;
 		case 7:
-			num3 = StatsManager.GetClothingUpgradeCost();
+			upgradeCost = StatsManager.GetClothingUpgradeCost();
 			break;
 		default:
-			num3 = 0;
+			upgradeCost = 0;
 			break;
 		}
-		float num4 = 270f;
-		float num5 = (float)NumberWriter.GetInstance().WriteNumbersBig(new Vector2(0f, 100f), "" + (StatsManager.GetMoney() - mMoneyRamp), false) + 16f;
-		float num6 = (num4 - num5) / 2f;
-		Rect position = new Rect(200f + num6, 105f, 14f, 21f);
-		GUI.DrawTexture(position, mMoneySign);
-		NumberWriter.GetInstance().WriteNumbersBig(new Vector2(200f + num6 + 16f, 100f), "" + (StatsManager.GetMoney() - mMoneyRamp), true);
-		Rect position2 = new Rect(10f, 10f, 190f, 260f);
-		GUI.DrawTexture(position2, mBGColorPanel);
-		Rect position3 = new Rect(490f, 10f, 190f, 260f);
-		GUI.DrawTexture(position3, mBGColorPanel);
-		Rect position4 = new Rect(10f, 275f, 190f, 91f);
-		GUI.DrawTexture(position4, mBGColorPanel);
-		Rect position5 = new Rect(205f, 275f, 280f, 91f);
-		GUI.DrawTexture(position5, mBGColorPanel);
-		Rect position6 = new Rect(598f, 275f, 66f, 18f);
-		GUI.DrawTexture(position6, mBGColorPanel);
-		Rect position7 = new Rect(18f, 348f, 11f, 11f);
-		GUI.DrawTexture(position7, mTextureBack);
-		Rect position8 = new Rect(18f, 303f, 11f, 11f);
-		GUI.DrawTexture(position8, mAlreadyAcquired);
-		Rect position9 = new Rect(18f, 318f, 11f, 11f);
-		GUI.DrawTexture(position9, mCanBuy);
-		Rect position10 = new Rect(18f, 333f, 11f, 11f);
-		GUI.DrawTexture(position10, mUpgradeDone);
-		string text = "";
-		string text2 = "";
-		string text3 = "";
-		string text4 = "";
+		float moneyAreaWidth = 270f;
+		float moneyWidth = NumberWriter.GetInstance().WriteNumbersBig(new Vector2(0f, 100f), "" + (StatsManager.GetMoney() - mMoneyRamp), false) + 16f;
+		float moneyOffsetX = (moneyAreaWidth - moneyWidth) / 2f;
+		GUI.DrawTexture(new Rect(200f + moneyOffsetX, 105f, 14f, 21f), mMoneySign);
+		NumberWriter.GetInstance().WriteNumbersBig(new Vector2(200f + moneyOffsetX + 16f, 100f), "" + (StatsManager.GetMoney() - mMoneyRamp), true);
+		GUI.DrawTexture(new Rect(10f, 10f, 190f, 260f), mBGColorPanel);
+		GUI.DrawTexture(new Rect(490f, 10f, 190f, 260f), mBGColorPanel);
+		GUI.DrawTexture(new Rect(10f, 275f, 190f, 91f), mBGColorPanel);
+		GUI.DrawTexture(new Rect(205f, 275f, 280f, 91f), mBGColorPanel);
+		GUI.DrawTexture(new Rect(598f, 275f, 66f, 18f), mBGColorPanel);
+		GUI.DrawTexture(new Rect(18f, 348f, 11f, 11f), mTextureBack);
+		GUI.DrawTexture(new Rect(18f, 303f, 11f, 11f), mAlreadyAcquired);
+		GUI.DrawTexture(new Rect(18f, 318f, 11f, 11f), mCanBuy);
+		GUI.DrawTexture(new Rect(18f, 333f, 11f, 11f), mUpgradeDone);
+		string alreadyUpgradedText = "";
+		string canAffordText = "";
+		string purchasedText = "";
+		string cannotAffordText = "";
 		switch (StatsManager.GetBuildLanguage())
 		{
 		case StatsManager.BuildLanguage.ENGLISH:
 		default:
-			text = "Already Upgraded";
-			text2 = "Can Afford";
-			text3 = "Purchased";
-			text4 = "Cannot Afford";
+			alreadyUpgradedText = "Already Upgraded";
+			canAffordText = "Can Afford";
+			purchasedText = "Purchased";
+			cannotAffordText = "Cannot Afford";
 			break;
 		}
-		Rect position11 = new Rect(40f, 301f, 300f, 100f);
-		GUI.Label(position11, text, customLabelStyle10);
-		Rect position12 = new Rect(40f, 316f, 300f, 100f);
-		GUI.Label(position12, text2, customLabelStyle10);
-		Rect position13 = new Rect(40f, 331f, 300f, 100f);
-		GUI.Label(position13, text3, customLabelStyle10);
-		Rect position14 = new Rect(40f, 346f, 300f, 100f);
-		GUI.Label(position14, text4, customLabelStyle10);
-		Rect position15 = new Rect(215f, 298f, 265f, 100f);
-		GUI.Label(position15, mDescription[mCurrentID], customLabelStyle10);
-		NumberWriter.GetInstance().WriteNumbersSmall(new Vector2(420f, 281f), "" + num3, true);
-		Rect position16 = new Rect(512f, 19f, 105f, 14f);
-		GUI.DrawTexture(position16, mTitleAcceleration);
-		Rect position17 = new Rect(512f, 149f, 117f, 14f);
-		GUI.DrawTexture(position17, mTitleArmor);
-		Rect position18 = new Rect(212f, 282f, 108f, 14f);
-		GUI.DrawTexture(position18, mTitleDescription);
-		Rect position19 = new Rect(357f, 281f, 60f, 17f);
-		GUI.DrawTexture(position19, mTitleCost);
-		Rect position20 = new Rect(235f, 10f, 212f, 30f);
-		GUI.DrawTexture(position20, mTitleAcmeStore);
-		Rect position21 = new Rect(512f, 84f, 145f, 14f);
-		GUI.DrawTexture(position21, mTitleFuel);
-		Rect position22 = new Rect(24f, 282f, 55f, 14f);
-		GUI.DrawTexture(position22, mTitleLegend);
-		Rect position23 = new Rect(32f, 214f, 141f, 14f);
-		GUI.DrawTexture(position23, mTitleRemote);
-		Rect position24 = new Rect(32f, 84f, 136f, 14f);
-		GUI.DrawTexture(position24, mTitleRocket);
-		Rect position25 = new Rect(32f, 149f, 166f, 14f);
-		GUI.DrawTexture(position25, mTitleScissors);
-		Rect position26 = new Rect(32f, 19f, 139f, 14f);
-		GUI.DrawTexture(position26, mTitleSpring);
-		Rect position27 = new Rect(208f, 45f, 274f, 30f);
-		GUI.DrawTexture(position27, mTitleUpgradeText);
-		Rect position28 = new Rect(512f, 214f, 159f, 14f);
-		GUI.DrawTexture(position28, mTitleWinterAccessories);
+		GUI.Label(new Rect(40f, 301f, 300f, 100f), alreadyUpgradedText, customLabelStyle10);
+		GUI.Label(new Rect(40f, 316f, 300f, 100f), canAffordText, customLabelStyle10);
+		GUI.Label(new Rect(40f, 331f, 300f, 100f), purchasedText, customLabelStyle10);
+		GUI.Label(new Rect(40f, 346f, 300f, 100f), cannotAffordText, customLabelStyle10);
+		GUI.Label(new Rect(215f, 298f, 265f, 100f), mDescription[mCurrentID], customLabelStyle10);
+		NumberWriter.GetInstance().WriteNumbersSmall(new Vector2(420f, 281f), "" + upgradeCost, true);
+		GUI.DrawTexture(new Rect(512f, 19f, 105f, 14f), mTitleAcceleration);
+		GUI.DrawTexture(new Rect(512f, 149f, 117f, 14f), mTitleArmor);
+		GUI.DrawTexture(new Rect(212f, 282f, 108f, 14f), mTitleDescription);
+		GUI.DrawTexture(new Rect(357f, 281f, 60f, 17f), mTitleCost);
+		GUI.DrawTexture(new Rect(235f, 10f, 212f, 30f), mTitleAcmeStore);
+		GUI.DrawTexture(new Rect(512f, 84f, 145f, 14f), mTitleFuel);
+		GUI.DrawTexture(new Rect(24f, 282f, 55f, 14f), mTitleLegend);
+		GUI.DrawTexture(new Rect(32f, 214f, 141f, 14f), mTitleRemote);
+		GUI.DrawTexture(new Rect(32f, 84f, 136f, 14f), mTitleRocket);
+		GUI.DrawTexture(new Rect(32f, 149f, 166f, 14f), mTitleScissors);
+		GUI.DrawTexture(new Rect(32f, 19f, 139f, 14f), mTitleSpring);
+		GUI.DrawTexture(new Rect(208f, 45f, 274f, 30f), mTitleUpgradeText);
+		GUI.DrawTexture(new Rect(512f, 214f, 159f, 14f), mTitleWinterAccessories);
 		if (!StatsManager.IsFirstTimeInUpgradeScreen())
 		{
 			if (mMoneyRamp > 0)
@@ -672,7 +635,7 @@ public class UpgradeScreenGUI : MonoBehaviour
 					SoundFXManager.GetInstance().PlaySoundLooping("CashAccumulating");
 					mCashSoundPlaying = true;
 				}
-				mMoneyRamp -= Mathf.CeilToInt((float)mMoneyLastAttempt / mTimeToShowMoneyWon * Time.deltaTime);
+				mMoneyRamp -= Mathf.CeilToInt(mMoneyLastAttempt / mTimeToShowMoneyWon * Time.deltaTime);
 				if (mMoneyRamp <= 0)
 				{
 					SoundFXManager.GetInstance().StopSound("CashAccumulating");
@@ -686,9 +649,8 @@ public class UpgradeScreenGUI : MonoBehaviour
 			{
 				mTimeToShowMoneyWon += Time.deltaTime;
 				mCurrentY -= mMovementSpeed * Time.deltaTime;
-				Rect position29 = new Rect(192f + num6, mCurrentY + 5f, 32f, 32f);
-				GUI.DrawTexture(position29, mPlusSign);
-				NumberWriter.GetInstance().WriteNumbersBig(new Vector2(200f + num6 + 16f, mCurrentY), "" + mMoneyLastAttempt, true);
+				GUI.DrawTexture(new Rect(192f + moneyOffsetX, mCurrentY + 5f, 32f, 32f), mPlusSign);
+				NumberWriter.GetInstance().WriteNumbersBig(new Vector2(200f + moneyOffsetX + 16f, mCurrentY), "" + mMoneyLastAttempt, true);
 			}
 		}
 		if (mUpdateRocket)
@@ -697,72 +659,42 @@ public class UpgradeScreenGUI : MonoBehaviour
 			SetupAccordingToUpgrade(mRocket);
 		}
 		mIsOnOneDevice = false;
-		Vector2 aPos = new Vector2(490f, 99f);
-		UpgradeBarSetup(aPos, mOldLevelFuelConsumption, StatsManager.GetFuelConsumptionLevel(), StatsManager.GetFuelConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncFuel, mLevelDownFuncFuel, 0);
-		Vector2 aPos2 = new Vector2(490f, 34f);
-		UpgradeBarSetup(aPos2, mOldLevelAcceleration, StatsManager.GetAccelerationLevel(), StatsManager.GetAccelerationNbLevelAbleToUpgrade(), mLevelUpFuncAcc, mLevelDownFuncAcc, 1);
-		Vector2 aPos3 = new Vector2(490f, 164f);
-		UpgradeBarSetup(aPos3, mOldLevelArmor, StatsManager.GetArmorLevel(), StatsManager.GetArmorNbLevelAbleToUpgrade(), mLevelUpFuncArmor, mLevelDownFuncArmor, 2);
-		Vector2 aPos4 = new Vector2(8f, 34f);
-		UpgradeBarSetup(aPos4, mOldLevelSpring, StatsManager.GetSpringLevel(), StatsManager.GetSPRINGConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncSpring, mLevelDownFuncSpring, 3);
-		Vector2 aPos5 = new Vector2(8f, 99f);
-		UpgradeBarSetup(aPos5, mOldLevelRocket, StatsManager.GetRocketLevel(), StatsManager.GetROCKETConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncRocket, mLevelDownFuncRocket, 4);
-		Vector2 aPos6 = new Vector2(8f, 164f);
-		UpgradeBarSetup(aPos6, mOldLevelScissors, StatsManager.GetScissorsLevel(), StatsManager.GetSCISSORSConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncScissors, mLevelDownFuncScissors, 5);
-		Vector2 aPos7 = new Vector2(8f, 230f);
-		UpgradeBarSetup(aPos7, mOldLevelRemote, StatsManager.GetRemoteLevel(), StatsManager.GetREMOTEConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncRemote, mLevelDownFuncRemote, 6);
-		Vector2 aPos8 = new Vector2(490f, 230f);
-		UpgradeBarSetupSpecial(aPos8, mOldLevelClothing, StatsManager.GetClothingLevel(), StatsManager.GetClothingNbLevelAbleToUpgrade(), mLevelUpFuncClothing, mLevelDownFuncClothing, 7);
-		Rect position30 = new Rect(10f, 12f, 23f, 23f);
-		GUI.DrawTexture(position30, mIconCircle);
-		Rect position31 = new Rect(10f, 77f, 23f, 23f);
-		GUI.DrawTexture(position31, mIconCircle);
-		Rect position32 = new Rect(10f, 142f, 23f, 23f);
-		GUI.DrawTexture(position32, mIconCircle);
-		Rect position33 = new Rect(10f, 206f, 23f, 23f);
-		GUI.DrawTexture(position33, mIconCircle);
-		Rect position34 = new Rect(490f, 12f, 23f, 23f);
-		GUI.DrawTexture(position34, mIconCircle);
-		Rect position35 = new Rect(490f, 77f, 23f, 23f);
-		GUI.DrawTexture(position35, mIconCircle);
-		Rect position36 = new Rect(490f, 142f, 23f, 23f);
-		GUI.DrawTexture(position36, mIconCircle);
-		Rect position37 = new Rect(490f, 206f, 23f, 23f);
-		GUI.DrawTexture(position37, mIconCircle);
-		Rect position38 = new Rect(590f, 273f, 23f, 23f);
-		GUI.DrawTexture(position38, mIconCircle);
-		Rect position39 = new Rect(623f, 273f, 23f, 23f);
-		GUI.DrawTexture(position39, mIconCircle);
-		Rect position40 = new Rect(656f, 273f, 23f, 23f);
-		GUI.DrawTexture(position40, mIconCircle);
-		Rect position41 = new Rect(9f, 14f, 20f, 20f);
-		GUI.DrawTexture(position41, mIconSPRING);
-		Rect position42 = new Rect(9f, 78f, 20f, 20f);
-		GUI.DrawTexture(position42, mIconRocket);
-		Rect position43 = new Rect(8f, 141f, 22f, 22f);
-		GUI.DrawTexture(position43, mIconScissors);
-		Rect position44 = new Rect(6f, 200f, 25f, 25f);
-		GUI.DrawTexture(position44, mIconRemote);
-		Rect position45 = new Rect(483f, 79f, 28f, 28f);
-		GUI.DrawTexture(position45, mIconFuel);
-		Rect position46 = new Rect(489f, 11f, 22f, 22f);
-		GUI.DrawTexture(position46, mIconAcc);
-		Rect position47 = new Rect(489f, 144f, 22f, 22f);
-		GUI.DrawTexture(position47, mIconArmor);
-		Rect position48 = new Rect(489f, 209f, 20f, 20f);
-		GUI.DrawTexture(position48, mIconSnow);
+		UpgradeBarSetup(new Vector2(490f, 99f), mOldLevelFuelConsumption, StatsManager.GetFuelConsumptionLevel(), StatsManager.GetFuelConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncFuel, mLevelDownFuncFuel, 0);
+		UpgradeBarSetup(new Vector2(490f, 34f), mOldLevelAcceleration, StatsManager.GetAccelerationLevel(), StatsManager.GetAccelerationNbLevelAbleToUpgrade(), mLevelUpFuncAcc, mLevelDownFuncAcc, 1);
+		UpgradeBarSetup(new Vector2(490f, 164f), mOldLevelArmor, StatsManager.GetArmorLevel(), StatsManager.GetArmorNbLevelAbleToUpgrade(), mLevelUpFuncArmor, mLevelDownFuncArmor, 2);
+		UpgradeBarSetup(new Vector2(8f, 34f), mOldLevelSpring, StatsManager.GetSpringLevel(), StatsManager.GetSPRINGConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncSpring, mLevelDownFuncSpring, 3);
+		UpgradeBarSetup(new Vector2(8f, 99f), mOldLevelRocket, StatsManager.GetRocketLevel(), StatsManager.GetROCKETConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncRocket, mLevelDownFuncRocket, 4);
+		UpgradeBarSetup(new Vector2(8f, 164f), mOldLevelScissors, StatsManager.GetScissorsLevel(), StatsManager.GetSCISSORSConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncScissors, mLevelDownFuncScissors, 5);
+		UpgradeBarSetup(new Vector2(8f, 230f), mOldLevelRemote, StatsManager.GetRemoteLevel(), StatsManager.GetREMOTEConsumptionNbLevelAbleToUpgrade(), mLevelUpFuncRemote, mLevelDownFuncRemote, 6);
+		UpgradeBarSetupSpecial(new Vector2(490f, 230f), mOldLevelClothing, StatsManager.GetClothingLevel(), StatsManager.GetClothingNbLevelAbleToUpgrade(), mLevelUpFuncClothing, mLevelDownFuncClothing, 7);
+		GUI.DrawTexture(new Rect(10f, 12f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(10f, 77f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(10f, 142f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(10f, 206f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(490f, 12f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(490f, 77f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(490f, 142f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(490f, 206f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(590f, 273f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(623f, 273f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(656f, 273f, 23f, 23f), mIconCircle);
+		GUI.DrawTexture(new Rect(9f, 14f, 20f, 20f), mIconSPRING);
+		GUI.DrawTexture(new Rect(9f, 78f, 20f, 20f), mIconRocket);
+		GUI.DrawTexture(new Rect(8f, 141f, 22f, 22f), mIconScissors);
+		GUI.DrawTexture(new Rect(6f, 200f, 25f, 25f), mIconRemote);
+		GUI.DrawTexture(new Rect(483f, 79f, 28f, 28f), mIconFuel);
+		GUI.DrawTexture(new Rect(489f, 11f, 22f, 22f), mIconAcc);
+		GUI.DrawTexture(new Rect(489f, 144f, 22f, 22f), mIconArmor);
+		GUI.DrawTexture(new Rect(489f, 209f, 20f, 20f), mIconSnow);
 		if (StatsManager.GetClothingLevel() >= 1)
 		{
-			Rect position49 = new Rect(584f, 273f, 36f, 22f);
-			GUI.DrawTexture(position49, mIconGlasses);
+			GUI.DrawTexture(new Rect(584f, 273f, 36f, 22f), mIconGlasses);
 			if (StatsManager.GetClothingLevel() >= 2)
 			{
-				Rect position50 = new Rect(623f, 268f, 26f, 32f);
-				GUI.DrawTexture(position50, mIconSuit);
+				GUI.DrawTexture(new Rect(623f, 268f, 26f, 32f), mIconSuit);
 				if (StatsManager.GetClothingLevel() >= 3)
 				{
-					Rect position51 = new Rect(654f, 272f, 28f, 28f);
-					GUI.DrawTexture(position51, mIconSkate);
+					GUI.DrawTexture(new Rect(654f, 272f, 28f, 28f), mIconSkate);
 				}
 			}
 		}
@@ -784,37 +716,28 @@ public class UpgradeScreenGUI : MonoBehaviour
 		}
 		if (mPopupQuit)
 		{
-			Rect position52 = new Rect(0f, 0f, 688f, 375f);
-			GUI.DrawTexture(position52, mPopUpBG);
-			Rect position53 = new Rect(144f, 110f, 16f, 152f);
-			GUI.DrawTexture(position53, mPopUpLeft);
-			Rect position54 = new Rect(160f, 110f, 368f, 137f);
-			GUI.DrawTexture(position54, mPopUpMiddle);
-			Rect position55 = new Rect(528f, 110f, 16f, 152f);
-			GUI.DrawTexture(position55, mPopUpRight);
-			Rect position56 = new Rect(270f, 120f, 166f, 30f);
-			GUI.DrawTexture(position56, mPopUpTitleWarning);
-			Rect position57 = new Rect(170f, 160f, 350f, 50f);
-			GUI.DrawTexture(position57, mBGColorPanel);
-			string text5 = "";
+			GUI.DrawTexture(new Rect(0f, 0f, 688f, 375f), mPopUpBG);
+			GUI.DrawTexture(new Rect(144f, 110f, 16f, 152f), mPopUpLeft);
+			GUI.DrawTexture(new Rect(160f, 110f, 368f, 137f), mPopUpMiddle);
+			GUI.DrawTexture(new Rect(528f, 110f, 16f, 152f), mPopUpRight);
+			GUI.DrawTexture(new Rect(270f, 120f, 166f, 30f), mPopUpTitleWarning);
+			GUI.DrawTexture(new Rect(170f, 160f, 350f, 50f), mBGColorPanel);
+			string quitText = "";
 			switch (StatsManager.GetBuildLanguage())
 			{
 			case StatsManager.BuildLanguage.ENGLISH:
 			default:
-				text5 = "Quitting will reset all your progress. \n Are you sure you wish to quit ?";
+				quitText = "Quitting will reset all your progress. \n Are you sure you wish to quit ?";
 				break;
 			}
-			Rect position58 = new Rect(175f, 170f, 340f, 90f);
-			GUI.Label(position58, text5, customLabelStyle);
-			Rect position59 = new Rect(280f, 210f, 62f, 38f);
-			if (GUI.Button(position59, "", customButtonYes) && !mQuitting)
+			GUI.Label(new Rect(175f, 170f, 340f, 90f), quitText, customLabelStyle);
+			if (GUI.Button(new Rect(280f, 210f, 62f, 38f), "", customButtonYes) && !mQuitting)
 			{
 				SoundFXManager.GetInstance().PlayButtonSound();
 				CameraUtilsHolder.GetInstance().FadeOutLoadLevel("MainMenu");
 				mQuitting = true;
 			}
-			Rect position60 = new Rect(360f, 212f, 47f, 36f);
-			if (GUI.Button(position60, "", customButtonNo) && !mQuitting)
+			if (GUI.Button(new Rect(360f, 212f, 47f, 36f), "", customButtonNo) && !mQuitting)
 			{
 				SoundFXManager.GetInstance().PlayButtonSound();
 				mPopupQuit = false;
@@ -830,30 +753,22 @@ public class UpgradeScreenGUI : MonoBehaviour
 		{
 			return;
 		}
-		Rect position61 = new Rect(0f, 0f, 688f, 375f);
-		GUI.DrawTexture(position61, mPopUpBG);
-		Rect position62 = new Rect(144f, 87f, 16f, 200f);
-		GUI.DrawTexture(position62, mPopUpLeft);
-		Rect position63 = new Rect(160f, 87f, 368f, 180f);
-		GUI.DrawTexture(position63, mPopUpMiddle);
-		Rect position64 = new Rect(528f, 87f, 16f, 200f);
-		GUI.DrawTexture(position64, mPopUpRight);
-		Rect position65 = new Rect(166f, 100f, 360f, 50f);
-		GUI.DrawTexture(position65, mPopUpTitle);
-		Rect position66 = new Rect(170f, 150f, 350f, 80f);
-		GUI.DrawTexture(position66, mBGColorPanel);
-		string text6 = "";
+		GUI.DrawTexture(new Rect(0f, 0f, 688f, 375f), mPopUpBG);
+		GUI.DrawTexture(new Rect(144f, 87f, 16f, 200f), mPopUpLeft);
+		GUI.DrawTexture(new Rect(160f, 87f, 368f, 180f), mPopUpMiddle);
+		GUI.DrawTexture(new Rect(528f, 87f, 16f, 200f), mPopUpRight);
+		GUI.DrawTexture(new Rect(166f, 100f, 360f, 50f), mPopUpTitle);
+		GUI.DrawTexture(new Rect(170f, 150f, 350f, 80f), mBGColorPanel);
+		string firstTimeText = "";
 		switch (StatsManager.GetBuildLanguage())
 		{
 		case StatsManager.BuildLanguage.ENGLISH:
 		default:
-			text6 = "Here you can upgrade your rocket with the money earned from each chase after the Road Runner. These upgrades will help you fly further on the road and by getting further, you will make more money. Soon, the Road Runner will be yours!";
+			firstTimeText = "Here you can upgrade your rocket with the money earned from each chase after the Road Runner. These upgrades will help you fly further on the road and by getting further, you will make more money. Soon, the Road Runner will be yours!";
 			break;
 		}
-		Rect position67 = new Rect(175f, 155f, 340f, 90f);
-		GUI.Label(position67, text6, customLabelStyle12);
-		Rect position68 = new Rect(320f, 225f, 48f, 48f);
-		if (GUI.Button(position68, "", customButtonOk) || (Input.GetKeyDown(KeyCode.Space) && mTimeSpaceBar > 0.5f))
+		GUI.Label(new Rect(175f, 155f, 340f, 90f), firstTimeText, customLabelStyle12);
+		if (GUI.Button(new Rect(320f, 225f, 48f, 48f), "", customButtonOk) || (Input.GetKeyDown(KeyCode.Space) && mTimeSpaceBar > 0.5f))
 		{
 			SoundFXManager.GetInstance().PlayButtonSound();
 			mTimeSpaceBar = 0f;
