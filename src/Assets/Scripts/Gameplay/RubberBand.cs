@@ -102,8 +102,8 @@ public class RubberBand : MonoBehaviour
 						GameManager.GetInstance().GetCoyoteManager().ScissorsOutAnimation();
 					
 						float hitTime = 0.175f;
-						float currentSpeed = GameManager.GetInstance().GetRoadManager().GetCurrentSpeed() / 80.0f;
-						hitTime*= currentSpeed;
+						float speedFactor = GameManager.GetInstance().GetRoadManager().GetCurrentSpeed() / 80.0f;
+						hitTime*= speedFactor;
 						mMinigameManager = new RoadblockMinigame(gameObject, 3.0f, 0.1f, hitTime);
 				}
 					

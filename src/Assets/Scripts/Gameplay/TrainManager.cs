@@ -95,10 +95,10 @@ public class TrainManager : MonoBehaviour
 				{
 						int randWagon = Random.Range(0, mWagonPrefabs.Length);
 
-						GameObject prefab = (GameObject)Instantiate(mWagonPrefabs[randWagon], new Vector3(mXThreshold + this.transform.position.x - i * mWagonPrefabs[0].renderer.bounds.size.x - i * 0.5f,
+						GameObject wagon = (GameObject)Instantiate(mWagonPrefabs[randWagon], new Vector3(mXThreshold + this.transform.position.x - i * mWagonPrefabs[0].renderer.bounds.size.x - i * 0.5f,
 								this.transform.position.y + 3,
 								this.transform.position.z), mWagonPrefabs[randWagon].transform.rotation); 	
-						mSpawnedWagons.Add(prefab);
+						mSpawnedWagons.Add(wagon);
 				}
 				
 				// Instantiate Track

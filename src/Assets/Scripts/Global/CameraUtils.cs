@@ -37,7 +37,7 @@ public partial class CameraUtils : MonoBehaviour {
 	private float mDistance;
 	private Vector3 mDirection;
 	private Vector3 mCurrentDirection;
-	private Vector3 mInitialDistance;
+	private Vector3 mInitialPosition;
 	
 	//Camera move to effect variables.
 	private Vector3 mOrigin;
@@ -182,7 +182,7 @@ public partial class CameraUtils : MonoBehaviour {
 					    mCurrentEffectTime += Time.deltaTime;
 					    float lPercentageComplete = mCurrentEffectTime / mDuration;
 				
-					    mCameraFrom.transform.position = Vector3.Lerp(mInitialDistance, mDestination, Mathf.SmoothStep(0, 1, lPercentageComplete));
+					    mCameraFrom.transform.position = Vector3.Lerp(mInitialPosition, mDestination, Mathf.SmoothStep(0, 1, lPercentageComplete));
 					}
 					else
 					{
@@ -234,7 +234,7 @@ public partial class CameraUtils : MonoBehaviour {
 	{
 		mCurrentEffect = CameraEffectType.ZOOM;
 		mCameraFrom = aCameraFrom;
-		mInitialDistance = mCameraFrom.transform.position;
+		mInitialPosition = mCameraFrom.transform.position;
 		mObjectTo = aTo;
 		mDistance = aDistance;
 		mDuration = aDuration;
@@ -332,20 +332,20 @@ public partial class CameraUtils : MonoBehaviour {
 		return mIsZoomActive;
 	}
 	
-	private Vector3 EaseInOutQuad (float aCurrentTime, Vector3 anOrigin, Vector3 aDestination, float aDuration) {
+	private Vector3 EaseInOutQuad (float aCurrentTime, Vector3 anOrigin, Vector3 aChange, float aDuration) {
 		aCurrentTime /= aDuration/2;
-		if (aCurrentTime < 1) return aDestination/2*aCurrentTime*aCurrentTime + anOrigin;
+		if (aCurrentTime < 1) return aChange/2*aCurrentTime*aCurrentTime + anOrigin;
 		aCurrentTime--;
-		return -aDestination/2 * (aCurrentTime*(aCurrentTime-2) - 1) + anOrigin;
+		return -aChange/2 * (aCurrentTime*(aCurrentTime-2) - 1) + anOrigin;
 	}
 	
-	private Vector3 EaseOutQuad (float aCurrentTime, Vector3 anOrigin, Vector3 aDestination, float aDuration) {
+	private Vector3 EaseOutQuad (float aCurrentTime, Vector3 anOrigin, Vector3 aChange, float aDuration) {
 		aCurrentTime /= aDuration;
-		return -aDestination * aCurrentTime * (aCurrentTime - 2) + anOrigin; 
+		return -aChange * aCurrentTime * (aCurrentTime - 2) + anOrigin; 
 	}
 	
-	private Vector3 EaseInQuad (float aCurrentTime, Vector3 anOrigin, Vector3 aDestination, float aDuration) {
+	private Vector3 EaseInQuad (float aCurrentTime, Vector3 anOrigin, Vector3 aChange, float aDuration) {
 		aCurrentTime /= aDuration;
-		return aDestination*aCurrentTime*aCurrentTime + anOrigin;
+		return aChange*aCurrentTime*aCurrentTime + anOrigin;
 	}
 }

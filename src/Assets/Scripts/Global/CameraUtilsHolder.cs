@@ -9,14 +9,14 @@ public class CameraUtilsHolder {
     {
     }
     
-    public static void SetCameraUtils (CameraUtils aHolder)
+    public static void SetCameraUtils (CameraUtils aCameraUtils)
     {
     	if (mCameraUtilsHolder == null)
     	{
     		mCameraUtilsHolder = new CameraUtilsHolder ();
     	}
     	
-    	mCameraUtils = aHolder;
+    	mCameraUtils = aCameraUtils;
     }
 	
 	public static CameraUtils GetInstance () 

@@ -786,9 +786,9 @@ public class RoadManager
 									if( GameManager.GetInstance().GetGameProperties().mEnableFuelCheat )
 									{
 										mSpecialPowerUp -= 0.1f;
-										float mCurrentFuel = StatsManager.GetFuel() / GameManager.GetInstance().GetGameProperties().mFuelAtStart;
+										float fuelRatio = StatsManager.GetFuel() / GameManager.GetInstance().GetGameProperties().mFuelAtStart;
 										
-										if (Random.value > mCurrentFuel && Random.value > mSpecialPowerUp)
+										if (Random.value > fuelRatio && Random.value > mSpecialPowerUp)
 										{
 											mSpecialPowerUp = 1f;
 											randPowerUp = 4;

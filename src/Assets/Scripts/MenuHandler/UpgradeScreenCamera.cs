@@ -15,7 +15,7 @@ public class UpgradeScreenCamera : MonoBehaviour {
 	public GameObject mClothingSuitcase;
 
 	public Material mMaterialLocked;
-	private Material mMaterialGoogleUnlocked;
+	private Material mMaterialGogglesUnlocked;
 	private Material mMaterialSkateUnlocked;
 	private Material mMaterialSuitUnlocked;
 
@@ -31,7 +31,7 @@ public class UpgradeScreenCamera : MonoBehaviour {
 		mSecondMoveEnded = false;
 		CameraUtilsHolder.GetInstance().MoveToIn(camera, mNode01.transform, new Vector3(0, 0, 0), 3,false,false);
 
-		mMaterialGoogleUnlocked = mClothingSuitcase.transform.Find("SuitCaseAcme_Goggles").gameObject.renderer.material;
+		mMaterialGogglesUnlocked = mClothingSuitcase.transform.Find("SuitCaseAcme_Goggles").gameObject.renderer.material;
 		mMaterialSkateUnlocked = mClothingSuitcase.transform.Find("SuitCaseAcme_Skate").gameObject.renderer.material;
 		mMaterialSuitUnlocked = mClothingSuitcase.transform.Find("SuitCaseAcme_Suit").gameObject.renderer.material;
 		
@@ -41,7 +41,7 @@ public class UpgradeScreenCamera : MonoBehaviour {
 
 		if(StatsManager.GetClothingLevel() >= 1)
 		{
-			mClothingSuitcase.transform.Find("SuitCaseAcme_Goggles").gameObject.renderer.material = mMaterialGoogleUnlocked;
+			mClothingSuitcase.transform.Find("SuitCaseAcme_Goggles").gameObject.renderer.material = mMaterialGogglesUnlocked;
 		}
 		
 		if(StatsManager.GetClothingLevel() >= 2)

@@ -307,9 +307,9 @@ public class InGameGUI : MonoBehaviour
         float lres_width = 688;
         float lres_height = 375;
         //get screen dimensions
-        Vector3 scale = Vector3.zero;
+        Vector3 position = Vector3.zero;
         Quaternion rotation = Quaternion.identity;
-        Matrix4x4 mtxtri = Matrix4x4.TRS(scale, rotation, new Vector3(Screen.width / lres_width, Screen.height / lres_height, 1));
+        Matrix4x4 mtxtri = Matrix4x4.TRS(position, rotation, new Vector3(Screen.width / lres_width, Screen.height / lres_height, 1));
         GUI.matrix = mtxtri;
 
         if (mCoyotusSkatus)
@@ -360,11 +360,11 @@ public class InGameGUI : MonoBehaviour
             Rect lMapRaceRect = new Rect(595, 108, 66, 205);
             GUI.DrawTexture(lMapRaceRect, mMapRace);
 
-            Rect lCoyoteRect = new Rect(576, lRoadRunnerY, 56, 61);
-            GUI.DrawTexture(lCoyoteRect, mRoadRunnerHead);
+            Rect lRoadRunnerRect = new Rect(576, lRoadRunnerY, 56, 61);
+            GUI.DrawTexture(lRoadRunnerRect, mRoadRunnerHead);
 
-            Rect lRoadRunnerRect = new Rect(630, lCoyoteY, 56, 61);
-            GUI.DrawTexture(lRoadRunnerRect, mCoyoteHead);
+            Rect lCoyoteRect = new Rect(630, lCoyoteY, 56, 61);
+            GUI.DrawTexture(lCoyoteRect, mCoyoteHead);
 
 			Rect lTitleStartRect = new Rect(604, 280, 52, 17);
             GUI.DrawTexture(lTitleStartRect, mTitleStart);

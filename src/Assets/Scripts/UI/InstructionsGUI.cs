@@ -192,8 +192,8 @@ public class InstructionsGUI : MonoBehaviour
 				GUI.DrawTexture(aNumber2Rect, mNumber2);
 				
 				// Number 4
-				Rect aNumber3Rect = new Rect(290, 304, 16, 16);
-				GUI.DrawTexture(aNumber3Rect, mNumber4);
+				Rect aNumber5Rect = new Rect(290, 304, 16, 16);
+				GUI.DrawTexture(aNumber5Rect, mNumber4);
 								
 				// Photo
 				Rect aInstructions2 = new Rect(74, 90, 412, 198);
@@ -215,8 +215,8 @@ public class InstructionsGUI : MonoBehaviour
 				GUI.DrawTexture(aSlash3Rect, mSlash);
 				
 				// Number 3
-				Rect aNumber3Rect2 = new Rect(256, 304, 16, 16);
-				GUI.DrawTexture(aNumber3Rect2, mNumber3);
+				Rect aNumber3Rect = new Rect(256, 304, 16, 16);
+				GUI.DrawTexture(aNumber3Rect, mNumber3);
 				
 				// Number 4
 				Rect aNumber6Rect = new Rect(290, 304, 16, 16);

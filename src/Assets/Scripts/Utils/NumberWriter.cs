@@ -37,48 +37,48 @@ public class NumberWriter
 	public float WriteNumbersBig(Vector2 aPosition, string aNumber, bool aDraw)
 	{
 		Vector2 position = aPosition;
-		float scale = 0.0f;
+		float lWidth = 0.0f;
 		for (int i = 0; i < aNumber.Length; i++)
 		{
-			int num = System.Convert.ToInt32(aNumber[i]) - 48;
-			if (num > 9 || num < 0)
+			int lDigit = System.Convert.ToInt32(aNumber[i]) - 48;
+			if (lDigit > 9 || lDigit < 0)
 			{
 				Debug.Log("A problem in trying to write a number with WriteNumbersBig func");
-				num = 0;
+				lDigit = 0;
 			}
 			if (aDraw)
 			{
-				Rect lRect = new Rect(position.x - mNumbersBearingBig[num], position.y, 32, 32);
-				GUI.DrawTexture(lRect, mBigNumbers[num]);
+				Rect lRect = new Rect(position.x - mNumbersBearingBig[lDigit], position.y, 32, 32);
+				GUI.DrawTexture(lRect, mBigNumbers[lDigit]);
 			}
-			position.x += 32 - mNumbersBearingBig[num]*2;
-			scale += 32 - mNumbersBearingBig[num] * 2;
+			position.x += 32 - mNumbersBearingBig[lDigit]*2;
+			lWidth += 32 - mNumbersBearingBig[lDigit] * 2;
 		}
 
-		return scale;
+		return lWidth;
 	}
 
 	public float WriteNumbersSmall(Vector2 aPosition, string aNumber, bool aDraw)
 	{
 		Vector2 position = aPosition;
-		float scale = 0.0f;
+		float lWidth = 0.0f;
 		for (int i = 0; i < aNumber.Length; i++)
 		{
-			int num = System.Convert.ToInt32(aNumber[i]) - 48;
-			if (num > 9 || num < 0)
+			int lDigit = System.Convert.ToInt32(aNumber[i]) - 48;
+			if (lDigit > 9 || lDigit < 0)
 			{
 				Debug.Log("A problem in trying to write a number with WriteNumbersSmall func");
-				num = 0;
+				lDigit = 0;
 			}
 			if (aDraw)
 			{
-				Rect lRect = new Rect(position.x - mNumbersBearingSmall[num], position.y, 16, 16);
-				GUI.DrawTexture(lRect, mSmallNumbers[num]);
+				Rect lRect = new Rect(position.x - mNumbersBearingSmall[lDigit], position.y, 16, 16);
+				GUI.DrawTexture(lRect, mSmallNumbers[lDigit]);
 			}
-			position.x += 16- mNumbersBearingSmall[num] * 2;
-			scale += 16 - mNumbersBearingSmall[num] * 2;
+			position.x += 16- mNumbersBearingSmall[lDigit] * 2;
+			lWidth += 16 - mNumbersBearingSmall[lDigit] * 2;
 		}
 
-		return scale;
+		return lWidth;
 	}
 }
