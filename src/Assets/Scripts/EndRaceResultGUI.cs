@@ -157,7 +157,7 @@ public class EndRaceResultGUI : MonoBehaviour {
 		Transform bonusGroup = mPanel.transform.Find("Instruction1");
 		Vector2 pos = mCamera.WorldToScreenPoint(bonusGroup.position);
 		
-		if(Screen.width != 688.0f || Screen.height != 375.0f)
+		if(Screen.width != designWidth || Screen.height != designHeight)
 		{
 			if(mState != 2)
 			{
@@ -165,13 +165,13 @@ public class EndRaceResultGUI : MonoBehaviour {
 			}
 			else
 			{
-				Rect groupRectL = new Rect(55.40f+GROUP_OFFSET_X,69.6f+GROUP_OFFSET_Y,688.0f,375.0f);
+				Rect groupRectL = new Rect(55.40f+GROUP_OFFSET_X,69.6f+GROUP_OFFSET_Y,designWidth,designHeight);
 				GUI.BeginGroup(groupRectL);
 			}
 		}
 		else
 		{
-			Rect groupRect = new Rect(pos.x+GROUP_OFFSET_X,375-pos.y+GROUP_OFFSET_Y,688.0f,375.0f);
+			Rect groupRect = new Rect(pos.x+GROUP_OFFSET_X,375-pos.y+GROUP_OFFSET_Y,designWidth,designHeight);
 			GUI.BeginGroup(groupRect);
 		}
 		
@@ -245,8 +245,8 @@ public class EndRaceResultGUI : MonoBehaviour {
 		float score1total = 0f;
 		float score2total = 0f;
 
-		Rect mHighScore = new Rect(78, 343, 98, 18);
-		GUI.DrawTexture (mHighScore,mTitleHighscore);
+		Rect highscore = new Rect(78, 343, 98, 18);
+		GUI.DrawTexture (highscore,mTitleHighscore);
 		
 		Rect iconSun = new Rect(172, 335, 32, 32);
 		GUI.DrawTexture (iconSun,mIconSun);

@@ -113,7 +113,7 @@ public class Boulder : MonoBehaviour {
 			{
 				mRockExploded = true;
 				SoundFXManager.GetInstance().PlaySound("RockExplode");
-				mShadow.transform.Find("RB_BoulderShadow").gameObject.renderer.enabled = false;
+				mShadow.transform.Find(SHADOW_NAME).gameObject.renderer.enabled = false;
 				GameManager.GetInstance().GetFXManager().SpawnFXSelfManaged(1, this.gameObject, new Vector3(10, 1, 0), true);
 				GameManager.GetInstance().GetFXManager().SpawnFXSelfManaged(18, this.gameObject, new Vector3(10, -1, 0), true);
 				mBoulder.renderer.enabled = false;

@@ -49,7 +49,7 @@ public class CoyoteManager
     GameObject mCoyote;
     GameObject mCoyoteMesh;
     GameObject mDetonator;
-    GameObject mGoogle;
+    GameObject mGoggles;
     GameObject mScissors;
     GameObject mScissorsMesh;
     GameObject mShadow;
@@ -619,7 +619,7 @@ public class CoyoteManager
                     mDeathCamera.enabled = true;
                     mPlanePhysic = (GameObject)UnityEngine.Object.Instantiate(GameManager.GetInstance().mPlanePhysicPrefab, new Vector3(0.0f, 0.1f, 0.0f), new Quaternion(0, 0, 0, 0));
 
-                    ((Camera)GameManager.GetInstance().mCamera).GetComponent<InGameGUI>().SetActive(false);
+                    GameManager.GetInstance().mCamera.GetComponent<InGameGUI>().SetActive(false);
                     GameManager.GetInstance().GetRoadManager().DestroyAllObstacles();
                     mCoyoteAnimation = CoyoteAnimation.COYOTE_EXPLODE01;
                     mIsExploding = true;
@@ -629,8 +629,7 @@ public class CoyoteManager
 
                 if (mCoyote.animation["Coyote_Explode01"].time >= 2.9f && !mAttemptEnd)
                 {
-                    GameObject mark = GameManager.GetInstance().mExplosionMark;
-                    UnityEngine.Object.Instantiate(mark, new Vector3(mRocket.transform.position.x, 0.05f, -0.5f), new Quaternion(0, 0, 0, 0));
+                    UnityEngine.Object.Instantiate(GameManager.GetInstance().mExplosionMark, new Vector3(mRocket.transform.position.x, 0.05f, -0.5f), new Quaternion(0, 0, 0, 0));
 
 
                     GameManager.GetInstance().GetFXManager().SpawnFXSelfManaged(1, mRocket, new Vector3(0, 0.5f, 0.5f));
@@ -784,7 +783,7 @@ public class CoyoteManager
                     GameManager.GetInstance().GetCoyoteManager().SetControl(false);
                     ParticleRenderer lSpeed = GameManager.GetInstance().mSpeedEffectObj.GetComponent<ParticleRenderer>();
                     GrayscaleEffect lGrascale = mIntroCamera.GetComponent<GrayscaleEffect>();
-                    InGameGUI lInGameGUI = ((Camera)GameManager.GetInstance().mCamera).GetComponent<InGameGUI>();
+                    InGameGUI lInGameGUI = GameManager.GetInstance().mCamera.GetComponent<InGameGUI>();
 
                     lGrascale.enabled = false;
 
@@ -898,7 +897,7 @@ public class CoyoteManager
                         mCoyote.animation["Winter_Run"].wrapMode = WrapMode.Once;
                         mCoyoteAnimation = CoyoteAnimation.WINTER_RUN;
                         mCoyote.animation["Winter_IceLoop"].layer = 0;
-                        InGameGUI lGui = ((Camera)GameManager.GetInstance().mCamera).GetComponent<InGameGUI>();
+                        InGameGUI lGui = GameManager.GetInstance().mCamera.GetComponent<InGameGUI>();
                         lGui.SetActive(true);
                         Time.timeScale = 1;
                     }
@@ -1459,7 +1458,7 @@ public class CoyoteManager
         }
         else if (aObj.name.CompareTo("CoyoteGogglesMesh") == 0)
         {
-            mGoogle = aObj;
+            mGoggles = aObj;
         }
         else if (aObj.name.CompareTo("Prop_Detonator") == 0)
         {

@@ -49,8 +49,7 @@ public class IntroductionSequence
         mLauncherSprite = aLauncherSprite;
 
         mCoyoteLauncher = (GameObject)Object.Instantiate(aCoyoteLauncher);
-        GameObject envObj = null;
-        envObj = GameManager.GetInstance().GetRoadManager().GetFirstEnvObj();
+        GameObject envObj = GameManager.GetInstance().GetRoadManager().GetFirstEnvObj();
         if (envObj != null)
         {
             mCoyoteLauncher.transform.parent = envObj.transform;
@@ -437,24 +436,24 @@ public class IntroductionSequence
 
     public int GetSpeedBonus()
     {
-        int lNumberOfTimesInGreenZone = 0;
+        int lNumberOfTimesInRedZone = 0;
 
         if (mIntroductionGUI.GetButton1Value() == 0)
         {
-            lNumberOfTimesInGreenZone++;
+            lNumberOfTimesInRedZone++;
         }
 
         if (mIntroductionGUI.GetButton2Value() == 0)
         {
-            lNumberOfTimesInGreenZone++;
+            lNumberOfTimesInRedZone++;
         }
 
         if (mIntroductionGUI.GetButton3Value() == 0)
         {
-            lNumberOfTimesInGreenZone++;
+            lNumberOfTimesInRedZone++;
         }
 
-        if (lNumberOfTimesInGreenZone > 1)
+        if (lNumberOfTimesInRedZone > 1)
         {
             return 0;
         }

@@ -168,8 +168,7 @@ public class GameManager : MonoBehaviour
 		{
 			case GameState.SHOW_INSTRUCTIONS:
 			{
-				if(!StatsManager.IsInstructionShown()){}
-				else
+				if(StatsManager.IsInstructionShown())
 				{
 					mGameState = GameState.SETUP_INTRODUCTION;
 				}

@@ -435,8 +435,7 @@ public static class StatsManager
 
         mHashString = MD5Encryption(mHashStringFirst + HS_CLIENT_DATA_HASH_KEY);
 
-        string mURLSendScore = REQUEST_URL + "/save?game=" + GAME_IDENTIFIER + "&score=" + mFinalScore + "&level=0&opt1=0&opt2=0&k=" + GetGameKey() + "&h=" + mHashString;
-        StatsManager.mURLSendScore = mURLSendScore;
+        mURLSendScore = REQUEST_URL + "/save?game=" + GAME_IDENTIFIER + "&score=" + mFinalScore + "&level=0&opt1=0&opt2=0&k=" + GetGameKey() + "&h=" + mHashString;
 
         mSendScoreRequest = new WWW(mURLSendScore);
     }
