@@ -196,7 +196,7 @@ public class CoyoteManager
         mPlasmaColor = new Color[] { new Color(0.9f, 0.95f, 1.0f, 0.9f), new Color(0.5f, 0.75f, 1.0f, 0.8f), new Color(0.3f, 0.4f, 1.0f, 0.6f), new Color(0.4f, 0.2f, 0.8f, 0.35f), new Color(0.2f, 0.1f, 0.3f, 0.1f) };
 
         mWreckPrefab = lGameManager.mWreckPrefab;
-        // The FPS camera is the one no other code switches on; the introduction camera is free in winter (no launch sequence)
+        // The FPS camera serves as the death camera; the introduction camera is free in winter (no launch sequence)
         mDeathCamera = lGameManager.mFPSCamera;
         mIntroCamera = lGameManager.mCameraIntroduction;
 

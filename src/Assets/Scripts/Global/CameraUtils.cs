@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class CameraUtils : MonoBehaviour { 
+public class CameraUtils : MonoBehaviour { 
 
 	private enum CameraEffectType
 	{
